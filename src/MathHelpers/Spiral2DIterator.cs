@@ -43,10 +43,10 @@ namespace MathHelpers
 				// inner map is when X and Y are odd numbers
 				// so inner map is when -X/2 <= x <= X/2 && -Y/2 <= y <= Y/2
 				// but we have to process only X * Y map
-				int left = X / 2 - (X + 1) % 2;
-				int right = Y / 2 - (Y + 1) % 2;
-				int bottom = -X / 2;
-				int top = -Y / 2;
+				int left = X / 2;
+				int right = Y / 2;
+				int bottom = -X / 2 + (X + 1) % 2;
+				int top = -Y / 2 + (Y + 1) % 2;
 				
 				// iterate in spiral D -> R -> U -> L -> D -> R...
 				// until we get all iterations

@@ -1,0 +1,10 @@
+using System;
+
+namespace InspectorHelpers
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public class ReorderableListAttribute : Attribute
+	{
+		public Type LabelsEnumType { get; set; }
+	}
+}

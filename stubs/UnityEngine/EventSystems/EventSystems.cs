@@ -1,0 +1,36 @@
+// Stand-in for Unity's UnityEngine.EventSystems (pointer events and click handlers) (the host engine is not rebuilt here).
+namespace UnityEngine.EventSystems
+{
+	public interface IEventSystemHandler { }
+
+	public interface IPointerClickHandler : IEventSystemHandler
+	{
+		void OnPointerClick(PointerEventData eventData);
+	}
+
+	public class EventSystem : MonoBehaviour
+	{
+		public static EventSystem current { get; set; }
+	}
+
+	public class BaseEventData
+	{
+		public BaseEventData(EventSystem eventSystem) { }
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		public enum InputButton { Left, Right, Middle }
+		public PointerEventData() : base(null) { }
+		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public RaycastResult pointerPressRaycast { get; set; }
+		public Vector2 position { get; set; }
+		public InputButton button { get; set; }
+	}
+
+	public struct RaycastResult
+	{
+		public GameObject gameObject { get; set; }
+		public Vector3 worldPosition { get; set; }
+	}
+}
