@@ -249,7 +249,7 @@ namespace Presentation.Facades
 			if (actors.TryGetValue(id, out charActor))
 			{
 				// Only characters whose room is the Club-type room get queued for the skip timer.
-				if(charActor.personInfo.roomName == clubInteractionProvider.GetRoomOfType(Room.RoomType.Club).roomConductor.roomSetupDataInfo.name)
+				if(charActor.personInfo.roomName == clubInteractionProvider.GetRoomOfType(Data.Room.RoomType.Club).roomConductor.roomSetupDataInfo.name)
 				{
 					// The list takes no duplicate check. Each Remove in DestroyCharacterRequest
 					// and EndExerciseRequest drops one entry.

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.AI;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 
 namespace View.Actors

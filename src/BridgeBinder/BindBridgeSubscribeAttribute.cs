@@ -1,0 +1,9 @@
+using System;
+
+namespace BridgeBinder
+{
+	[AttributeUsage(AttributeTargets.Method)]
+	public class BindBridgeSubscribeAttribute : Attribute
+	{
+	}
+}

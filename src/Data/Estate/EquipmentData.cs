@@ -1,0 +1,7 @@
+namespace Data.Estate
+{
+	public class EquipmentData
+	{
+		public const int InvalidId = -1;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Data.Estate
+{
+	public class EstateType
+	{
+		public int id { get; set; }
+		public string locNameId { get; set; }
+	}
+}

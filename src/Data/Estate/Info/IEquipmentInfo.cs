@@ -1,0 +1,6 @@
+namespace Data.Estate.Info
+{
+	public interface IEquipmentInfo
+	{
+	}
+}

@@ -1,0 +1,10 @@
+namespace Data
+{
+	public enum ExersiseType
+	{
+		Arms,
+		Legs,
+		Cardio,
+		Torso
+	}
+}

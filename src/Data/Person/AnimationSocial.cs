@@ -1,0 +1,7 @@
+namespace Data.Person
+{
+	public enum AnimationSocial
+	{
+		Refuse
+	}
+}

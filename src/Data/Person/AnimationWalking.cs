@@ -1,0 +1,10 @@
+namespace Data.Person
+{
+	public enum AnimationWalking
+	{
+		Auto,
+		Walking,
+		WalkingFast,
+		Running
+	}
+}

@@ -1,0 +1,10 @@
+namespace Data.Person
+{
+	public enum ExerciseInitiator
+	{
+		Player,
+		Auto,
+		DebugAutoPlay,
+		Trainer
+	}
+}

@@ -1,0 +1,6 @@
+namespace Data.Person.Info
+{
+	public interface IPersonVisitorInfo : IPersonInfo
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Data.Person
+{
+	public enum MovementMode
+	{
+		Walking,
+		WalkingFast,
+		Running
+	}
+}

@@ -1,0 +1,11 @@
+namespace Data.Person
+{
+	public enum MovementResult
+	{
+		Complete,
+		Failed,
+		Stopped,
+		Stuck,
+		UpdatedDestination
+	}
+}

@@ -1,0 +1,7 @@
+namespace Data.Person
+{
+	public class PersonData
+	{
+		public const int InvalidId = -1;
+	}
+}

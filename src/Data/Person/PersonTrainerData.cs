@@ -1,0 +1,7 @@
+namespace Data.Person
+{
+	public class PersonTrainerData
+	{
+		public int[] clientIds { get; set; }
+	}
+}

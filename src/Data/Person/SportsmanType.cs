@@ -1,0 +1,6 @@
+namespace Data.Person
+{
+	public enum SportsmanType
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Data.Quests
+{
+	public class QuestReward
+	{
+		public QuestRewardType rewardType { get; set; }
+	}
+}

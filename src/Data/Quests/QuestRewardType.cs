@@ -1,0 +1,7 @@
+namespace Data.Quests
+{
+	public enum QuestRewardType
+	{
+		BecameSportsmen
+	}
+}

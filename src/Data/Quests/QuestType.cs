@@ -1,0 +1,6 @@
+namespace Data.Quests
+{
+	public enum QuestType
+	{
+	}
+}

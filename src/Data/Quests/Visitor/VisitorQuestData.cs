@@ -1,0 +1,10 @@
+namespace Data.Quests.Visitor
+{
+	public class VisitorQuestData
+	{
+		public enum ObjectiveType
+		{
+			Exercise
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Data.Quests.Visitor
+{
+	public enum VisitorQuestType
+	{
+		Exercise,
+		Stats
+	}
+}

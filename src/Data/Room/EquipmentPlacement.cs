@@ -1,0 +1,8 @@
+namespace Data.Room
+{
+	public class EquipmentPlacement
+	{
+		public int heading { get; set; }
+		public RoomCoordinates position { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Data.Room
+{
+	public enum RoomType
+	{
+		Club
+	}
+}

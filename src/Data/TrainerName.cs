@@ -1,0 +1,7 @@
+namespace Data
+{
+	public class TrainerName
+	{
+		public string name { get; set; }
+	}
+}

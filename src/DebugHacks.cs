@@ -1,0 +1,4 @@
+public static class DebugHacks
+{
+	public static bool disableTrainers { get; set; }
+}

@@ -1,0 +1,12 @@
+using Logic.Persons;
+using Logic.Quests;
+
+namespace Logic.Core
+{
+	public interface IGameCore
+	{
+		IPersonManager personManager { get; }
+		QuestsManager quests { get; }
+		ShopUltimateLogic shopUltimate { get; }
+	}
+}

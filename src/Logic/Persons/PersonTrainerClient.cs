@@ -1,0 +1,8 @@
+using Data.Person.Info;
+
+namespace Logic.Persons
+{
+	public class PersonTrainerClient : PersonVisitor, IPersonTrainerClientInfo
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Logic.PlayerProfile
+{
+	public interface IPlayerProfile
+	{
+		int level { get; }
+	}
+}

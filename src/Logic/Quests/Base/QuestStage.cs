@@ -1,0 +1,9 @@
+namespace Logic.Quests.Base
+{
+	public enum QuestStage
+	{
+		New,
+		InProgress,
+		Completed
+	}
+}

@@ -1,0 +1,15 @@
+using Data.Room;
+using Logic.FacadesBase;
+
+namespace Logic.Rooms.Facade
+{
+	public class LogicRoomManagerBase : BaseLogicFacade
+	{
+		public RoomCapacity roomCapacity { get { throw new System.NotImplementedException(); } }
+
+		public string GetRoomNameOfType(RoomType roomType)
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

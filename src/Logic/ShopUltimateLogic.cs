@@ -1,0 +1,12 @@
+using Data.Estate;
+
+namespace Logic
+{
+	public class ShopUltimateLogic
+	{
+		public EstateType BestEquipmentForTrainerLevel(int trainerLevel)
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

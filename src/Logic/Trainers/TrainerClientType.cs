@@ -1,0 +1,10 @@
+namespace Logic.Trainers
+{
+	public enum TrainerClientType
+	{
+		Locked,
+		Empty,
+		InProgress,
+		Done
+	}
+}

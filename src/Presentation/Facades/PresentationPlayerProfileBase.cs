@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Presentation.Facades
+{
+	public class PresentationPlayerProfileBase : MonoBehaviour
+	{
+	}
+}

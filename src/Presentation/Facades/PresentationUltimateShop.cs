@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Presentation.Facades
+{
+	public class PresentationUltimateShop : MonoBehaviour
+	{
+		public void ShowDecor()
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace View.Actions
+{
+	public class RememberParent : MonoBehaviour
+	{
+		public void ResetParent()
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

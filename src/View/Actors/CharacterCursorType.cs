@@ -1,0 +1,6 @@
+namespace View.Actors
+{
+	public enum CharacterCursorType
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace View.Actors
+{
+	public enum DisplayMode
+	{
+		Normal,
+		ShowActorAndOverheadUI
+	}
+}

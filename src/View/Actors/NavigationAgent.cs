@@ -1,0 +1,6 @@
+namespace View.Actors
+{
+	public class NavigationAgent
+	{
+	}
+}

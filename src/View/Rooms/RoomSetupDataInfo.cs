@@ -1,0 +1,7 @@
+namespace View.Rooms
+{
+	public class RoomSetupDataInfo
+	{
+		public string name { get; set; }
+	}
+}

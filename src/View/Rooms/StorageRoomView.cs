@@ -1,0 +1,10 @@
+namespace View.Rooms
+{
+	public class StorageRoomView
+	{
+		public void OnStorageUpdated(float capacityRatio)
+		{
+			throw new System.NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace View.UI.Base
+{
+	public class UIGenericMonoBehaviour : MonoBehaviour
+	{
+		public UIGenericView genericView { get { throw new System.NotImplementedException(); } }
+	}
+}

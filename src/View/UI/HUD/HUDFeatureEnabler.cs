@@ -1,0 +1,9 @@
+using System;
+
+namespace View.UI.HUD
+{
+	public class HUDFeatureEnabler
+	{
+		public Func<bool> CanEnabled_Callback { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace View.UI
+{
+	public class SpritesList
+	{
+		public Sprite[] array { get; set; }
+	}
+}

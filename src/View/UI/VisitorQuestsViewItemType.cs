@@ -1,0 +1,7 @@
+namespace View.UI
+{
+	public enum VisitorQuestsViewItemType
+	{
+		Visitor
+	}
+}

@@ -1,0 +1,9 @@
+namespace View.UI
+{
+	public enum WindowTypes
+	{
+		PopUp,
+		HQ,
+		TrainersInfoView
+	}
+}
