@@ -111,6 +111,31 @@ namespace Presentation.Facades
 			throw new System.NotImplementedException();
 		}
 
+		public virtual void CreateCharacterRequest(IPersonInfo personInfo)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual void UpdateCharacterRequest(int id)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual void MoveCharacterRequest(int id, RoomCoordinates position)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual void StartExerciseRequest(int id, int equipmentId, Exercise exercise, ExerciseInitiator initiator, TimeSpan duration, ExerciseFlags flags)
+		{
+			throw new System.NotImplementedException();
+		}
+
+		public virtual void SwitchExerciseRequest(int id, Exercise exercise, TimeSpan duration)
+		{
+			throw new System.NotImplementedException();
+		}
+
 		public virtual void EndExerciseRequest(int id, int equipmentId, Exercise exercise, ExerciseInitiator initiator, ExerciseFlags flags)
 		{
 			throw new System.NotImplementedException();
