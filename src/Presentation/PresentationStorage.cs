@@ -58,11 +58,18 @@ namespace Presentation
 
 		public void Start()
 		{
+			view = gui.storage;
+			overheadIcon = parent.storageOverheadIcon;
 			UpdateOverheadUI ();
 
 			this.view.OnShow_Callback += OnShowCallback;
 			this.view.OnHide_Callback += OnHideCallback;
 			this.view.onShowByCityClick += OnShowByCityClick;
+			this.view.OnHide_Callback += OnHide;
+			this.view.OnUpdateContentOnShow_Callback = () => OnTabSwitched(0);
+			this.view.genericView.GetComponent<UnityEngine.UI.Toggle>("delete").onValueChanged.AddListener(SwitchDeleteMode);
+			if (overheadIcon != null && overheadIcon.icon != null)
+				overheadIcon.icon.GetComponent<SingleActionIcon>().onClick.AddListener(OnOverheadUIClick);
 
 			// The juice screen reads capacity through these getters, so it always shows the
 			// current "count/capacity" text and ratio.

@@ -8,7 +8,9 @@ namespace Presentation.Base
 	{
 		protected TLogic logic;
 
-		protected GUIRoot gui { get { throw new System.NotImplementedException(); } }
-		protected ICharacterInteractionProvider characterInteractionProvider { get { throw new System.NotImplementedException(); } }
+		private BasePresentationCommon common;
+
+		protected GUIRoot gui { get { return common.gui; } }
+		protected ICharacterInteractionProvider characterInteractionProvider { get { return GetComponent<ICharacterInteractionProvider>(); } }
 	}
 }

@@ -4,9 +4,12 @@ namespace Presentation.Base
 {
 	public class BasePresentationNested<TLogic, TParent>
 	{
-		protected TLogic logic { get; private set; }
-		protected TParent parent { get; private set; }
-		protected GUIRoot gui { get { throw new System.NotImplementedException(); } }
+		private BasePresentationCommon common;
+
+		// Set by the parent facade when it creates a nested presenter with no constructor of its own.
+		protected internal TLogic logic { get; internal set; }
+		protected internal TParent parent { get; internal set; }
+		protected GUIRoot gui { get { return common.gui; } }
 
 		protected BasePresentationNested()
 		{

@@ -12,5 +12,7 @@ namespace View.Actors
 		NavigationPoint StartUsingEquipment(Transform user, int exerciseTier);
 		NavigationPoint GetLeavingPoint(Vector3 position, int areaMask);
 		void StopUsingEquipment();
+
+		void Init(IEquipmentInfo equipmentInfo);
 	}
 }

@@ -22,5 +22,7 @@ namespace View.UI
 		{
 			throw new System.NotImplementedException();
 		}
+
+		public StorageView storage { get { throw new System.NotImplementedException(); } }
 	}
 }

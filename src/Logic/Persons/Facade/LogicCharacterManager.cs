@@ -69,5 +69,10 @@ namespace Logic.Persons.Facade
 		{
 			throw new System.NotImplementedException();
 		}
+
+		public Data.Person.Info.IPersonInfo GetPersonInfo(int id)
+		{
+			throw new System.NotImplementedException();
+		}
 	}
 }
