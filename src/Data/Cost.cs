@@ -22,7 +22,7 @@ namespace Data
 
 		public Sprite GetSprite()
 		{
-			throw new System.NotImplementedException();
+			return new Sprite(type.ToString());
 		}
 	}
 }

@@ -13,6 +13,7 @@ namespace Data
 		public int id { get; set; }
 		public int tier { get; set; }
 		public int icon { get; set; }
+		public int duration { get; set; }
 		public InterruptType interruptType { get; set; }
 		public ExerciseStats stats { get; set; }
 	}

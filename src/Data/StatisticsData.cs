@@ -7,9 +7,13 @@ namespace Data
 	{
 		public class ExercisesStat
 		{
+			public Dictionary<(int exerciseId, int estateTypeId, int tier), int> counts { get; } = new Dictionary<(int, int, int), int>();
+
 			public void Add(int exerciseId, int estateTypeId, int tier)
 			{
-				throw new System.NotImplementedException();
+				var key = (exerciseId, estateTypeId, tier);
+				counts.TryGetValue(key, out int n);
+				counts[key] = n + 1;
 			}
 		}
 
@@ -18,9 +22,11 @@ namespace Data
 		/// </summary>
 		public class StatsStat
 		{
+			public int[] totals { get; } = new int[4];
+
 			public void Add(ExersiseType type, int value)
 			{
-				throw new System.NotImplementedException();
+				totals[(int)type] += value;
 			}
 		}
 

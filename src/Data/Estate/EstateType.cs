@@ -4,5 +4,9 @@ namespace Data.Estate
 	{
 		public int id { get; set; }
 		public string locNameId { get; set; }
+		public int trainerLevel { get; set; }
+		public int style { get; set; }
+		public int bonus { get; set; }
+		public int[] exercises { get; set; }
 	}
 }

@@ -4,10 +4,13 @@ namespace Data.Person
 	{
 		public enum VisibleMood
 		{
+			Normal
 		}
 
 		public enum BodyType
 		{
+			Male,
+			Female
 		}
 
 		public class BodyPart

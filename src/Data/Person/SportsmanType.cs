@@ -2,5 +2,6 @@ namespace Data.Person
 {
 	public enum SportsmanType
 	{
+		Novice
 	}
 }

@@ -2,6 +2,7 @@ namespace Data.Quests
 {
 	public enum QuestRewardType
 	{
+		Coins,
 		BecameSportsmen
 	}
 }

@@ -2,5 +2,6 @@ namespace Data.Quests
 {
 	public enum QuestType
 	{
+		Visitor
 	}
 }

@@ -1,40 +1,63 @@
+using System.Linq;
+
 namespace Data.Room
 {
+	/// <summary>
+	/// Style of the club: equipment and decor give normal points, the club's size adds its own;
+	/// the style level (from the total) sets how many visitors the club takes.
+	/// </summary>
 	public class RoomCapacity
 	{
+		private readonly System.Func<string, int> equipmentStyle;
+
+		public RoomCapacity(System.Func<string, int> equipmentStyle)
+		{
+			this.equipmentStyle = equipmentStyle;
+		}
+
+		private static DataTables.ClubData club { get { return DataTables.instance.club; } }
+
 		public int GetTotalStylePoints(string roomName)
 		{
-			throw new System.NotImplementedException();
+			return GetNormalStylePoints(roomName) + club.sizePoints;
 		}
 
 		public int GetNormalStylePoints(string roomName)
 		{
-			throw new System.NotImplementedException();
+			return equipmentStyle(roomName) + club.decors * club.decorStyle;
 		}
 
 		public int GetNormalStylePointsMax(string roomName)
 		{
-			throw new System.NotImplementedException();
+			return club.normalStyleMax;
 		}
 
 		public int GetStyleLevel(int totalStylePoints)
 		{
-			throw new System.NotImplementedException();
+			return System.Math.Max(1, DataTables.instance.styleLevels.Count(l => l.points <= totalStylePoints));
 		}
 
 		public int GetStyleCapacity(string roomName)
 		{
-			throw new System.NotImplementedException();
+			return DataTables.instance.styleLevels[GetStyleLevel(GetTotalStylePoints(roomName)) - 1].capacity;
 		}
 
 		public int GetFirstExpandLevel(string roomName)
 		{
-			throw new System.NotImplementedException();
+			return club.firstExpandLevel;
 		}
 
+		/// <summary>
+		/// The first style level that takes one visitor more than now; -1 when none does.
+		/// </summary>
 		public int GetStyleLevelForNextVisitor(int totalStylePoints, string roomName)
 		{
-			throw new System.NotImplementedException();
+			var levels = DataTables.instance.styleLevels;
+			int capacity = levels[GetStyleLevel(totalStylePoints) - 1].capacity;
+			for (int i = 0; i < levels.Length; i++)
+				if (levels[i].capacity > capacity)
+					return i + 1;
+			return -1;
 		}
 	}
 }

@@ -1,5 +1,9 @@
 using Logic.Persons;
+using Logic.Persons.Facade;
+using Logic.PlayerProfile;
 using Logic.Quests;
+using Logic.Rooms;
+using Logic.Statistics;
 
 namespace Logic.Core
 {
@@ -8,5 +12,10 @@ namespace Logic.Core
 		IPersonManager personManager { get; }
 		QuestsManager quests { get; }
 		ShopUltimateLogic shopUltimate { get; }
+		IPlayerProfile playerProfile { get; }
+		RoomsLogic rooms { get; }
+		LogicStorage storage { get; }
+		SportsmenLogic sportsmen { get; }
+		StatisticsLogic statistics { get; }
 	}
 }

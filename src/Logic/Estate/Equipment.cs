@@ -7,5 +7,6 @@ namespace Logic.Estate
 		public int id { get; set; }
 		public Data.Room.EquipmentPlacement placement { get; set; }
 		public EstateType estateType { get; set; }
+		internal Logic.Persons.Person user;
 	}
 }

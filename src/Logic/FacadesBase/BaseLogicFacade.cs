@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using Logic.Core;
 using Logic.PlayerProfile;
@@ -7,12 +8,18 @@ namespace Logic.FacadesBase
 {
 	public class BaseLogicFacade : MonoBehaviour
 	{
-		protected IGameCore gameCore { get { throw new System.NotImplementedException(); } }
-		public IPlayerProfile playerProfile { get { throw new System.NotImplementedException(); } }
+		protected IGameCore gameCore { get { return GameCoreComponent.current; } }
+		public IPlayerProfile playerProfile { get { return gameCore.playerProfile; } }
 
 		public void DelayedInvoke(Action action)
 		{
-			throw new System.NotImplementedException();
+			StartCoroutine(NextFrame(action));
+		}
+
+		private static IEnumerator NextFrame(Action action)
+		{
+			yield return null;
+			action();
 		}
 	}
 }

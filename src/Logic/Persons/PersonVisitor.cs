@@ -6,6 +6,8 @@ namespace Logic.Persons
 	public class PersonVisitor : Person, IPersonVisitorInfo
 	{
 		public VisitorQuestLogic visitorQuest { get; set; }
-		public bool canAssignTrainer { get { throw new System.NotImplementedException(); } }
+		public virtual bool canAssignTrainer { get { return visitorQuest != null && !visitorQuest.completed; } }
+		public override bool isPlayerControllable { get { return true; } }
+		public override bool canBeTrainedByPlayer { get { return true; } }
 	}
 }

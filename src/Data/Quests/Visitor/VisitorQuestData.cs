@@ -4,7 +4,8 @@ namespace Data.Quests.Visitor
 	{
 		public enum ObjectiveType
 		{
-			Exercise
+			Exercise,
+			Stats
 		}
 	}
 }

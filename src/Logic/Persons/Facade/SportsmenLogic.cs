@@ -1,20 +1,31 @@
+using System.Linq;
+using Data;
+using Logic.Core;
+
 namespace Logic.Persons.Facade
 {
 	public class SportsmenLogic
 	{
+		private readonly GameCore core;
+
+		public SportsmenLogic(GameCore core)
+		{
+			this.core = core;
+		}
+
 		public void Debug_CreateSportsman()
 		{
-			throw new System.NotImplementedException();
+			core.persons.CreateSportsman();
 		}
 
 		public bool CanAdd()
 		{
-			throw new System.NotImplementedException();
+			return core.persons.persons.Values.Count(p => p is PersonSportsman) < DataTables.instance.club.sportsmenMax;
 		}
 
 		public void ShowExpandMemebersLimit()
 		{
-			throw new System.NotImplementedException();
+			UnityEngine.Debug.LogFormat("Sportsmen limit {0} reached: expand the club", DataTables.instance.club.sportsmenMax);
 		}
 	}
 }

@@ -8,12 +8,34 @@ namespace Logic.PlayerProfile.Facade
 	{
 		private PresentationPlayerProfileBase presenter = null;
 
-		public LogicStorage storage { get { throw new System.NotImplementedException(); } }
+		public LogicStorage storage { get { return gameCore.storage; } }
 
 		[BridgeBinder.BindBridgeSubscribe]
 		private void Subscribe(PresentationPlayerProfileBase presenter)
 		{
 			this.presenter = presenter;
+		}
+
+		private void Awake()
+		{
+			storage.onUpdated += OnStorageUpdated;
+		}
+
+		private void Start()
+		{
+			OnStorageUpdated();
+		}
+
+		private void OnDestroy()
+		{
+			if (gameCore != null)
+				storage.onUpdated -= OnStorageUpdated;
+		}
+
+		private void OnStorageUpdated()
+		{
+			if (presenter != null)
+				presenter.OnStorageUpdated(storage.countTotal, storage.capacity, storage.capacityRatio, storage.haveNew);
 		}
 	}
 }

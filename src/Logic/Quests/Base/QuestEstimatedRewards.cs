@@ -4,9 +4,15 @@ namespace Logic.Quests.Base
 {
 	public class QuestEstimatedRewards
 	{
+		public int money { get; set; }
+		public int experience { get; set; }
+		public bool becameSportsman { get; set; }
+
 		public QuestEstimatedRewards(QuestReward reward)
 		{
-			throw new System.NotImplementedException();
+			money = reward.money;
+			experience = reward.experience;
+			becameSportsman = reward.rewardType == QuestRewardType.BecameSportsmen;
 		}
 	}
 }

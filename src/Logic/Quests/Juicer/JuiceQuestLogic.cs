@@ -2,10 +2,10 @@ namespace Logic.Quests.Juicer
 {
 	public class JuiceQuestLogic
 	{
-		public bool completed { get { throw new System.NotImplementedException(); } }
-		public bool isNew { get { throw new System.NotImplementedException(); } }
-		public bool readyToComplete { get { throw new System.NotImplementedException(); } }
-		public int exerciseId { get { throw new System.NotImplementedException(); } }
-		public int exerciseCompleteId { get { throw new System.NotImplementedException(); } }
+		public bool completed { get; set; }
+		public bool isNew { get; set; }
+		public bool readyToComplete { get; set; }
+		public int exerciseId { get; set; }
+		public int exerciseCompleteId { get; set; }
 	}
 }

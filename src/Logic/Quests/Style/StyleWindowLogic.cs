@@ -1,3 +1,4 @@
+using Data;
 using Data.Room;
 using Logic.FacadesBase;
 
@@ -7,32 +8,32 @@ namespace Logic.Quests.Style
 	{
 		public string GetClubRoomName()
 		{
-			throw new System.NotImplementedException();
+			return gameCore.rooms.clubName;
 		}
 
 		public RoomCapacity GetRoomCapacity()
 		{
-			throw new System.NotImplementedException();
+			return gameCore.rooms.capacity;
 		}
 
 		public int GetClubSize()
 		{
-			throw new System.NotImplementedException();
+			return gameCore.rooms.clubSize.x * gameCore.rooms.clubSize.y;
 		}
 
 		public int GetGymSizeStylePoints()
 		{
-			throw new System.NotImplementedException();
+			return DataTables.instance.club.sizePoints;
 		}
 
 		public int GetDecorsCount()
 		{
-			throw new System.NotImplementedException();
+			return DataTables.instance.club.decors;
 		}
 
 		public int GetDecorsStyle()
 		{
-			throw new System.NotImplementedException();
+			return DataTables.instance.club.decors * DataTables.instance.club.decorStyle;
 		}
 	}
 }

@@ -1,14 +1,22 @@
 namespace Logic.Quests.Tutorial
 {
+	/// <summary>
+	/// Runs one tutorial sequence at a time.
+	/// </summary>
 	public class TutorialManager
 	{
-		public bool isRunning { get { throw new System.NotImplementedException(); } }
-		public bool forceBlockTutorialsStart { get { throw new System.NotImplementedException(); } }
-		public object Presenter { get { throw new System.NotImplementedException(); } }
+		private TutorSequenceNewTrainer current;
+
+		public bool isRunning { get { return current != null; } }
+		public bool forceBlockTutorialsStart { get; set; }
+		public ITutorialPresenter Presenter { get; set; }
 
 		public void RunSequence(TutorSequenceNewTrainer sequence)
 		{
-			throw new System.NotImplementedException();
+			if (isRunning)
+				return;
+			current = sequence;
+			sequence.Run(() => current = null);
 		}
 	}
 }

@@ -5,10 +5,22 @@ namespace Logic.Quests.Visitor
 {
 	public class VisitorQuestObjectiveLogic
 	{
-		public VisitorQuestData.ObjectiveType type { get { throw new System.NotImplementedException(); } }
-		public Exercise exercise { get { throw new System.NotImplementedException(); } }
-		public ExersiseType exerciseType { get { throw new System.NotImplementedException(); } }
-		public string progress { get { throw new System.NotImplementedException(); } }
-		public bool completed { get { throw new System.NotImplementedException(); } }
+		public VisitorQuestObjectiveData data { get; private set; }
+
+		public VisitorQuestObjectiveLogic(VisitorQuestObjectiveData data)
+		{
+			this.data = data;
+		}
+
+		public VisitorQuestData.ObjectiveType type { get { return data.type == VisitorQuestType.Exercise ? VisitorQuestData.ObjectiveType.Exercise : VisitorQuestData.ObjectiveType.Stats; } }
+		public Exercise exercise { get { return data.exercise; } }
+		public ExersiseType exerciseType { get { return data.exerciseType; } }
+		public string progress { get { return data.iterationsDone + "/" + data.iterationsGoal; } }
+		public bool completed { get { return data.iterationsDone >= data.iterationsGoal; } }
+
+		internal void Add(int value)
+		{
+			data.iterationsDone = System.Math.Min(data.iterationsGoal, data.iterationsDone + value);
+		}
 	}
 }

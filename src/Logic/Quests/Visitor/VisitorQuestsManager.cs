@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Logic.PlayerProfile;
+using System.Linq;
 using Logic.Rooms.Facade;
 using Logic.Trainers.Facade;
 
@@ -8,25 +8,26 @@ namespace Logic.Quests.Visitor
 	[BridgeBinder.BindBridgeInterface(typeof(Presentation.Facades.PresentationQuests))]
 	public class VisitorQuestsManager : Logic.FacadesBase.BaseLogicFacade
 	{
-		public bool isTutorialRunning { get { throw new System.NotImplementedException(); } }
+		public bool isTutorialRunning { get { return gameCore.quests.tutorial.isRunning; } }
 
 		public Logic.Quests.Juicer.JuiceQuestLogic GetJuiceQuest(int id)
 		{
-			throw new System.NotImplementedException();
+			Logic.Quests.Juicer.JuiceQuestLogic quest;
+			return gameCore.quests.juiceQuests.TryGetValue(id, out quest) ? quest : null;
 		}
 
-		public LogicRoomManagerBase roomManager { get { throw new System.NotImplementedException(); } }
-		public List<VisitorQuestLogic> quests { get { throw new System.NotImplementedException(); } }
-		public LogicTrainers trainers { get { throw new System.NotImplementedException(); } }
+		public LogicRoomManagerBase roomManager { get { return FindObjectOfType<LogicRoomManagerBase>(); } }
+		public List<VisitorQuestLogic> quests { get { return gameCore.quests.visitorQuests; } }
+		public LogicTrainers trainers { get { return FindObjectOfType<LogicTrainers>(); } }
 
 		public int ActualQuestsCount()
 		{
-			throw new System.NotImplementedException();
+			return quests.Count(q => !q.timer.HasValue);
 		}
 
 		public VisitorQuestLogic GetVisitorQuest(int visitorId)
 		{
-			throw new System.NotImplementedException();
+			return gameCore.quests.GetVisitorQuest(visitorId);
 		}
 	}
 }

@@ -7,14 +7,14 @@ namespace Logic.Rooms.Facade
 	{
 		public System.Collections.Generic.IEnumerable<Logic.Estate.Equipment> GetEquipment(RoomType roomType)
 		{
-			throw new System.NotImplementedException();
+			return gameCore.rooms.equipment;
 		}
 
-		public RoomCapacity roomCapacity { get { throw new System.NotImplementedException(); } }
+		public RoomCapacity roomCapacity { get { return gameCore.rooms.capacity; } }
 
 		public string GetRoomNameOfType(RoomType roomType)
 		{
-			throw new System.NotImplementedException();
+			return gameCore.rooms.clubName;
 		}
 	}
 }
