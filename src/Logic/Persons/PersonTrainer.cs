@@ -79,7 +79,7 @@ namespace Logic.Persons
 		public PersonTrainerClient AssignClient(PersonVisitor visitor)
 		{
 			var slot = clients.FirstOrDefault(c => c.state == TrainerClientType.Empty);
-			if (slot == null || visitor == null || !visitor.canAssignTrainer || manager == null)
+			if (slot == null || visitor == null || !visitor.canAssignTrainer || visitor.visitorQuest.trainerLevel > level || manager == null)
 				return null;
 
 			var client = manager.Replace(visitor, new PersonTrainerClient { visitorQuest = visitor.visitorQuest, trainer = this });
