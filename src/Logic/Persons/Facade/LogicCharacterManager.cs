@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Data;
 using Data.Person;
 using Data.Quests.Visitor;
@@ -107,6 +108,22 @@ namespace Logic.Persons.Facade
 			if (person == null || exercise == null || !person.isPlayerControllable)
 				return false;
 			return manager.StartExercise(person, exercise, ExerciseInitiator.Player);
+		}
+
+		/// <summary>
+		/// The exercises the club's equipment offers (what the HUD exercise selector lists).
+		/// </summary>
+		public Exercise[] GetClubExercises()
+		{
+			return gameCore.rooms.equipment.SelectMany(e => e.estateType.exercises).Distinct().Select(DataTables.instance.GetExercise).ToArray();
+		}
+
+		/// <summary>
+		/// The person now under this id: a visitor becoming a client or a sportsman keeps its id.
+		/// </summary>
+		public Data.Person.Info.IPersonInfo GetPersonInfo(int id)
+		{
+			return Find(id);
 		}
 
 		public bool MoveCharacterRequest(int id, RoomCoordinates position)
