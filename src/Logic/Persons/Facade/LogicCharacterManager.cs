@@ -209,10 +209,5 @@ namespace Logic.Persons.Facade
 			if (presenter != null)
 				presenter.EndExerciseRequest(person.id, equipment.id, exercise, initiator, flags);
 		}
-
-		public Data.Person.Info.IPersonInfo GetPersonInfo(int id)
-		{
-			throw new System.NotImplementedException();
-		}
 	}
 }
