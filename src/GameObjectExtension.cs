@@ -4,11 +4,14 @@ public static class GameObjectExtension
 {
 	public static T FindComponent<T>(string gameObjectName)
 	{
-		throw new System.NotImplementedException();
+		GameObject go = GameObject.Find(gameObjectName);
+		return go != null ? go.GetComponent<T>() : default(T);
 	}
 
 	public static void SetLayerRecursive(this Transform transform, int layer)
 	{
-		throw new System.NotImplementedException();
+		transform.gameObject.layer = layer;
+		foreach (Transform child in transform)
+			child.SetLayerRecursive(layer);
 	}
 }

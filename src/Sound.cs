@@ -1,9 +1,12 @@
+// A logging stand-in for the game's sound player: it only logs what would play.
+using UnityEngine;
+
 public class Sound
 {
-	public static Sound instance { get { throw new System.NotImplementedException(); } }
+	public static Sound instance { get; } = new Sound();
 
 	public void VisitorSelect(float volume)
 	{
-		throw new System.NotImplementedException();
+		Debug.Log("Sound: VisitorSelect " + volume);
 	}
 }

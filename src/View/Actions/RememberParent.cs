@@ -4,9 +4,16 @@ namespace View.Actions
 {
 	public class RememberParent : MonoBehaviour
 	{
+		Transform originalParent;
+
+		void Awake()
+		{
+			originalParent = transform.parent;
+		}
+
 		public void ResetParent()
 		{
-			throw new System.NotImplementedException();
+			transform.SetParent(originalParent, false);
 		}
 	}
 }

@@ -3,6 +3,9 @@ using Data.Room;
 
 namespace View.Rooms
 {
+	/// <summary>
+	/// A room cell is one unit of the room's local x and z.
+	/// </summary>
 	public class RoomCoordsMapper
 	{
 		/// <summary>
@@ -10,12 +13,12 @@ namespace View.Rooms
 		/// </summary>
 		public RoomCoordinates ConvertPositionToRoomCoordinatesRounded(Vector2 position)
 		{
-			throw new System.NotImplementedException();
+			return new RoomCoordinates { x = Mathf.RoundToInt(position.x), y = Mathf.RoundToInt(position.y) };
 		}
 
 		public RoomCoordinates ConvertPositionToRoomCoordinatesRounded(Vector3 position)
 		{
-			throw new System.NotImplementedException();
+			return new RoomCoordinates { x = Mathf.RoundToInt(position.x), y = Mathf.RoundToInt(position.z) };
 		}
 	}
 }

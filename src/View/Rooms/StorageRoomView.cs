@@ -1,10 +1,17 @@
+using UnityEngine;
+
 namespace View.Rooms
 {
-	public class StorageRoomView
+	/// <summary>
+	/// The storage room's fill marker: the "fill" child is scaled in height by the capacity ratio.
+	/// </summary>
+	public class StorageRoomView : MonoBehaviour
 	{
 		public void OnStorageUpdated(float capacityRatio)
 		{
-			throw new System.NotImplementedException();
+			Transform fill = transform.Find("fill");
+			if (fill != null)
+				fill.localScale = new Vector3(1.0f, Mathf.Clamp01(capacityRatio), 1.0f);
 		}
 	}
 }

@@ -1,9 +1,10 @@
 using UnityEngine.UI;
+using View.UI.Base;
 
 namespace View.UI
 {
-	public class DbgView
+	public class DbgView : UIGenericMonoBehaviour
 	{
-		public Button btnAddSportsman { get { throw new System.NotImplementedException(); } }
+		public Button btnAddSportsman { get { return genericView.GetComponent<Button>("btnAddSportsman"); } }
 	}
 }

@@ -10,12 +10,30 @@ namespace View.UI
 		public event Action onShowByCityClick;
 
 		public List<StorageViewItem> items { get; } = new List<StorageViewItem>();
-		public string capacityRatioStr { set { throw new System.NotImplementedException(); } }
-		public float capacityRatio { set { throw new System.NotImplementedException(); } }
+		public string capacityRatioStr { set { genericView.SetText("capacity", value); } }
+		public float capacityRatio { set { genericView.SetSliderValue("capacityBar", value); } }
+
+		void Awake()
+		{
+			BindCloseButton();
+			OnShowHandler.AddListener(() => {
+				if (OnShow_Callback != null)
+					OnShow_Callback();
+			});
+		}
 
 		public void UpdateItemsCount(int count)
 		{
-			throw new System.NotImplementedException();
+			UIBaseViewListItem.UpdateItemsCount(genericView, genericView.GetTransform("items", false), items, count);
+		}
+
+		/// <summary>
+		/// The city's storage was clicked: the presenter decides whether to show the window.
+		/// </summary>
+		public void ShowByCityClick()
+		{
+			if (onShowByCityClick != null)
+				onShowByCityClick();
 		}
 	}
 }

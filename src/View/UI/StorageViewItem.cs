@@ -4,6 +4,6 @@ namespace View.UI
 {
 	public class StorageViewItem : UIBaseViewListItem
 	{
-		public UIHint hint { get { throw new System.NotImplementedException(); } }
+		public UIHint hint { get { return genericView.GetComponent<UIHint>("icon"); } }
 	}
 }

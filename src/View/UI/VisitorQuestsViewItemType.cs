@@ -2,6 +2,8 @@ namespace View.UI
 {
 	public enum VisitorQuestsViewItemType
 	{
-		Visitor
+		Visitor,
+		Timer,
+		NextVisitor
 	}
 }

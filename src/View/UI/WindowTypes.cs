@@ -4,6 +4,8 @@ namespace View.UI
 	{
 		PopUp,
 		HQ,
-		TrainersInfoView
+		TrainersInfoView,
+		Window,
+		None
 	}
 }

@@ -20,9 +20,17 @@ namespace View.Actors.Setup
 		public int transferAreaMask { get; set; }
 		public int normalWalkAreaMask { get; set; }
 
+		/// <summary>
+		/// The portrait is a hidden body of its own under parent; the material policy is not used.
+		/// </summary>
 		public CharacterPortrait CreatePortrait(Transform parent, PersonAppearance appearance, string materialPolicyName)
 		{
-			throw new System.NotImplementedException();
+			GameObject go = new GameObject("Portrait");
+			go.transform.SetParent(parent, false);
+			go.AddComponent<Helpers.CharacterBodyController>().Customize(this, appearance);
+			CharacterPortrait portrait = go.AddComponent<CharacterPortrait>();
+			go.SetActive(false);
+			return portrait;
 		}
 	}
 }

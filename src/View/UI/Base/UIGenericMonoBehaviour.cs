@@ -4,6 +4,16 @@ namespace View.UI.Base
 {
 	public class UIGenericMonoBehaviour : MonoBehaviour
 	{
-		public UIGenericView genericView { get { throw new System.NotImplementedException(); } }
+		UIGenericView view;
+
+		public UIGenericView genericView
+		{
+			get
+			{
+				if (view == null)
+					view = GetComponent<UIGenericView>() ?? gameObject.AddComponent<UIGenericView>();
+				return view;
+			}
+		}
 	}
 }

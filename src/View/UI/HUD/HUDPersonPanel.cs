@@ -1,25 +1,35 @@
+using View.UI.Base;
 using View.UI.HUD.VisitorPanel;
 
 namespace View.UI.HUD
 {
-	public class HUDPersonPanel
+	public class HUDPersonPanel : UIGenericMonoBehaviour
 	{
-		public HUDVisitorPanel visitor { get { throw new System.NotImplementedException(); } }
-		public HUDTrainerPanel trainer { get { throw new System.NotImplementedException(); } }
+		public HUDVisitorPanel visitor { get { return genericView.GetComponent<HUDVisitorPanel>("visitor"); } }
+		public HUDTrainerPanel trainer { get { return genericView.GetComponent<HUDTrainerPanel>("trainer"); } }
 
 		public void ShowVisitor()
 		{
-			throw new System.NotImplementedException();
+			Show(true);
 		}
 
 		public void ShowTrainer()
 		{
-			throw new System.NotImplementedException();
+			Show(false);
 		}
 
 		public void OnCharacterDeselected()
 		{
-			throw new System.NotImplementedException();
+			visitor.gameObject.SetActive(false);
+			trainer.gameObject.SetActive(false);
+			gameObject.SetActive(false);
+		}
+
+		void Show(bool showVisitor)
+		{
+			gameObject.SetActive(true);
+			visitor.gameObject.SetActive(showVisitor);
+			trainer.gameObject.SetActive(!showVisitor);
 		}
 	}
 }

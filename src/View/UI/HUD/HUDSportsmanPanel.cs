@@ -1,12 +1,15 @@
 using Presentation.Facades;
+using View.UI.Base;
 
 namespace View.UI.HUD
 {
-	public class HUDSportsmanPanel
+	public class HUDSportsmanPanel : UIGenericMonoBehaviour
 	{
+		public PresentationCharacterManagerBase manager { get; private set; }
+
 		public void Init(PresentationCharacterManagerBase manager)
 		{
-			throw new System.NotImplementedException();
+			this.manager = manager;
 		}
 	}
 }

@@ -1,12 +1,18 @@
+using UnityEngine;
+
 namespace View.UI.OverheadUI
 {
-	public class OverheadIconInstanceHolder<T> : OverheadIconHolder
+	/// <summary>
+	/// Holds a new copy of the icon prefab, with an OverheadUIIcon on it.
+	/// </summary>
+	public class OverheadIconInstanceHolder<T> : OverheadIconHolder where T : Component
 	{
 		public T instance { get; private set; }
 
 		public OverheadIconInstanceHolder(T prefab)
 		{
-			throw new System.NotImplementedException();
+			instance = Object.Instantiate(prefab);
+			icon = instance.GetComponent<OverheadUIIcon>() ?? instance.gameObject.AddComponent<OverheadUIIcon>();
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace View.UI.OverheadUI.Components
 {
 	public class SingleActionAnimatedIcon : SingleActionIcon
@@ -7,6 +9,13 @@ namespace View.UI.OverheadUI.Components
 			Shaking
 		}
 
-		public Animations curAnimation { set { throw new System.NotImplementedException(); } }
+		public Animations curAnimation
+		{
+			set
+			{
+				LeanTween.cancel(gameObject);
+				LeanTween.rotate(gameObject, new Vector3(0.0f, 0.0f, 10.0f), 0.1f).setLoopPingPong(-1);
+			}
+		}
 	}
 }

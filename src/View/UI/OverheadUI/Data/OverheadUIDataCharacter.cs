@@ -1,7 +1,12 @@
+using UnityEngine;
 using View.UI.OverheadUI.Components;
 
 namespace View.UI.OverheadUI.Data
 {
+	/// <summary>
+	/// What a character's icon shows: the state sprite, the level (above 0), the exercise sprite for
+	/// a desire, the stat points remaining (above 0).
+	/// </summary>
 	public class OverheadUIDataCharacter
 	{
 		public enum State
@@ -29,7 +34,14 @@ namespace View.UI.OverheadUI.Data
 
 		public void ApplyData(SingleActionIcon icon)
 		{
-			throw new System.NotImplementedException();
+			Base.UIGenericView view = icon.genericView;
+			view.SetSprite("state", new Sprite("state_" + (int)state));
+			view.SetText("level", level.ToString());
+			view.SetActive("level", level > 0);
+			view.SetSprite("action", new Sprite("exercise_" + actionIcon));
+			view.SetActive("action", state == State.Desire);
+			view.SetText("stat", statRemaining.ToString());
+			view.SetActive("stat", statRemaining > 0);
 		}
 	}
 }
