@@ -44,7 +44,12 @@ namespace Example
 				Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
 				break;
 			case "click":
-				Click(words[1], words.Length > 3 ? new Vector3(Number(words[2]), 0f, Number(words[3])) : Vector3.zero);
+				// Names may hold spaces ("Visitor 1"): two trailing numbers are the world point.
+				float x, z;
+				if (words.Length > 3 && Number(words[words.Length - 2], out x) && Number(words[words.Length - 1], out z))
+					Click(string.Join(" ", words.Skip(1).Take(words.Length - 3)), new Vector3(x, 0f, z));
+				else
+					Click(argument, Vector3.zero);
 				break;
 			case "key":
 				Press(down => UnityHost.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), argument), down));
@@ -58,7 +63,12 @@ namespace Example
 					input.text += argument;
 				break;
 			case "show":
-				Show(words.Length > 1 ? Find(words[1]) : null);
+				if (words.Length == 1)
+					Show(null);
+				else if (Find(argument) == null)
+					output.WriteLine("nothing at " + argument);
+				else
+					Show(Find(argument));
 				break;
 			default:
 				output.WriteLine("unknown command: " + words[0]);
@@ -72,9 +82,9 @@ namespace Example
 				UnityHost.RunFrame(FrameTime);
 		}
 
-		private static float Number(string text)
+		private static bool Number(string text, out float value)
 		{
-			return float.Parse(text, CultureInfo.InvariantCulture);
+			return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 		}
 
 		public static GameObject Find(string path)

@@ -36,6 +36,8 @@ namespace Example
 	{
 		public static void Build()
 		{
+			// The game's code seeds no random numbers: a fixed seed makes every run the same.
+			UnityEngine.Random.InitState(1);
 			var camera = new GameObject("Main Camera");
 			camera.transform.position = new Vector3(0f, 10f, -10f);
 			camera.transform.rotation = Quaternion.Euler(45f, 0f, 0f);

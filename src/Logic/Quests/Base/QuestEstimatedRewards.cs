@@ -14,5 +14,10 @@ namespace Logic.Quests.Base
 			experience = reward.experience;
 			becameSportsman = reward.rewardType == QuestRewardType.BecameSportsmen;
 		}
+
+		public override string ToString()
+		{
+			return money + " coins, " + experience + " xp" + (becameSportsman ? ", sportsman" : "");
+		}
 	}
 }
