@@ -8,6 +8,7 @@ namespace Logic.PlayerProfile
 		int experience { get; }
 		int money { get; }
 		int platinum { get; }
+		event System.Action<int> onLevelUp;
 		void AddMoney(int value, Analytics.MoneyInfo info);
 		bool SpendMoney(int value, Analytics.MoneyInfo info);
 		void AddExperience(int value);

@@ -85,6 +85,15 @@ namespace Logic.PlayerProfile
 			onUpdated?.Invoke();
 		}
 
+		public bool Upgrade()
+		{
+			if (!canUpgrade)
+				return false;
+			upgradeIdx++;
+			onUpdated?.Invoke();
+			return true;
+		}
+
 		public bool IsAvailable()
 		{
 			return core.playerProfile.level >= data.unlockLevel;

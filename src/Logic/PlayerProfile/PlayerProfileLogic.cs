@@ -10,6 +10,7 @@ namespace Logic.PlayerProfile
 		public int experience { get; private set; }
 		public int money { get; set; } = DataTables.instance.startMoney;
 		public int platinum { get; set; } = DataTables.instance.startPlatinum;
+		public event System.Action<int> onLevelUp;
 
 		public void AddMoney(int value, Analytics.MoneyInfo info)
 		{
@@ -37,6 +38,7 @@ namespace Logic.PlayerProfile
 			{
 				experience -= level * DataTables.instance.playerLevelXp;
 				level++;
+				onLevelUp?.Invoke(level);
 			}
 		}
 	}

@@ -85,6 +85,9 @@ namespace Presentation.Facades
 
 		protected void Start()
 		{
+			// The HUD exercise selector sends the selected character to the exercise picked (initiator Player).
+			gui.hud.exerciseSelectorPanel.SetExercises(logic.GetClubExercises());
+			gui.hud.exerciseSelectorPanel.onExerciseSelected = exerciseId => logic.ExerciseRequest(logic.selectedCharacterId, exerciseId);
 		}
 
 		protected void OnDestroy()

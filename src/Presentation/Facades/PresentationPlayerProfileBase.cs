@@ -35,6 +35,11 @@ namespace Presentation.Facades
 				storage.Destroy();
 		}
 
+		public void OnLevelUp(int level)
+		{
+			storage.OnLevelUp(level);
+		}
+
 		public void OnStorageUpdated(int countTotal, int capacity, float capacityRatio, bool haveNew)
 		{
 			storage.OnStorageUpdated(countTotal, capacity, capacityRatio, haveNew);

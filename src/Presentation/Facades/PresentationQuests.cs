@@ -1,4 +1,9 @@
+using System;
 using UnityEngine;
+using UnityEngine.Events;
+using Data;
+using Logic.Quests.Tutorial;
+using Presentation.Base;
 using Logic.Quests.Juicer;
 using Logic.Quests.Visitor;
 using Presentation.Providers;
@@ -7,7 +12,7 @@ using Presentation.Quests;
 namespace Presentation.Facades
 {
 	[BridgeBinder.BindBridgeInterface(typeof(VisitorQuestsManager))]
-	public class PresentationQuests : MonoBehaviour, IQuestsInteractionProvider
+	public class PresentationQuests : MonoBehaviour, IQuestsInteractionProvider, ITutorialPresenter
 	{
 		private VisitorQuestsManager logic;
 		private PresentationQuestsVisitor visitorQuests;
@@ -43,6 +48,25 @@ namespace Presentation.Facades
 		public JuiceQuestLogic GetJuiceQuest(int id)
 		{
 			return logic.GetJuiceQuest(id);
+		}
+
+		/// <summary>
+		/// Shows a tutorial message on the overlay, blocking the screen until the player hides it.
+		/// </summary>
+		public void ShowMessage(string text, int personId, Action onHide)
+		{
+			var overlay = new BasePresentationCommon().gui.tutorial;
+			overlay.gameObject.SetActive(true);
+			overlay.ShowBlockRect(true);
+			UnityAction hidden = null;
+			hidden = () => {
+				overlay.onHideHandler.RemoveListener(hidden);
+				overlay.HideRect();
+				overlay.gameObject.SetActive(false);
+				onHide();
+			};
+			overlay.onHideHandler.AddListener(hidden);
+			overlay.ShowModalMessage(Loc.Get("tutorTitle"), text);
 		}
 	}
 }

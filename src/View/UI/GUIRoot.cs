@@ -20,6 +20,7 @@ namespace View.UI
 		public VisitorQuestsView visitorQuests { get { return Part<VisitorQuestsView>("windows/visitorQuests", true); } }
 		public MakeJuiceView makeJuice { get { return Part<MakeJuiceView>("windows/makeJuice", true); } }
 		public ConfirmWnd confirmWnd { get { return Part<ConfirmWnd>("windows/confirmWnd", true); } }
+		public TutorialMsgView tutorial { get { return Part<TutorialMsgView>("tutorial", true); } }
 		public DbgView dbgView { get { return Part<DbgView>("dbgView", false); } }
 
 		/// <summary>

@@ -19,6 +19,7 @@ namespace Logic.PlayerProfile.Facade
 		private void Awake()
 		{
 			storage.onUpdated += OnStorageUpdated;
+			gameCore.playerProfile.onLevelUp += OnLevelUp;
 		}
 
 		private void Start()
@@ -29,7 +30,16 @@ namespace Logic.PlayerProfile.Facade
 		private void OnDestroy()
 		{
 			if (gameCore != null)
+			{
 				storage.onUpdated -= OnStorageUpdated;
+				gameCore.playerProfile.onLevelUp -= OnLevelUp;
+			}
+		}
+
+		private void OnLevelUp(int level)
+		{
+			if (presenter != null)
+				presenter.OnLevelUp(level);
 		}
 
 		private void OnStorageUpdated()

@@ -8,6 +8,12 @@ namespace Logic.Quests.Visitor
 	[BridgeBinder.BindBridgeInterface(typeof(Presentation.Facades.PresentationQuests))]
 	public class VisitorQuestsManager : Logic.FacadesBase.BaseLogicFacade
 	{
+		[BridgeBinder.BindBridgeSubscribe]
+		private void Subscribe(Presentation.Facades.PresentationQuests presenter)
+		{
+			gameCore.quests.tutorial.Presenter = presenter;
+		}
+
 		public bool isTutorialRunning { get { return gameCore.quests.tutorial.isRunning; } }
 
 		public Logic.Quests.Juicer.JuiceQuestLogic GetJuiceQuest(int id)
