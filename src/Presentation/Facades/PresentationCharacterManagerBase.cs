@@ -173,7 +173,7 @@ namespace Presentation.Facades
 			ICharacterActor actor = actorObject.GetComponent<ICharacterActor>();
 			actor.Init(this, id, personInfo, room.roomConductor, DisplayMode.Normal, runtimeCharacterSetupData, characterActorSettings,
 				room.roomObject.transform.position, Quaternion.identity);
-			actorObject.AddComponent<PointerClickRelay>().onClick = eventData => OnCharacterClick(id, eventData);
+			actorObject.GetComponent<Actor<int>>().onPointerClick.AddListener(OnCharacterClick);
 			actors[id] = actor;
 
 			if (personInfo is IPersonTrainerInfo)

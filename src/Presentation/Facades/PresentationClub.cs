@@ -58,9 +58,9 @@ namespace Presentation.Facades
 			if (club == null)
 				return;
 
-			club.roomObject.AddComponent<PointerClickRelay>().onClick = eventData => {
+			club.roomObject.GetComponent<RoomView>().onFloorPointerClick += (eventData, roomName) => {
 				if (onFloorPointerClick != null)
-					onFloorPointerClick(eventData, club.roomConductor.roomSetupDataInfo.name);
+					onFloorPointerClick(eventData, roomName);
 			};
 
 			foreach (Equipment item in logic.GetEquipment(RoomType.Club))
@@ -72,7 +72,9 @@ namespace Presentation.Facades
 				equipmentObject.SetActive(true);
 				IEquipmentActor actor = equipmentObject.GetComponent<IEquipmentActor>();
 				actor.Init(item);
-				equipmentObject.AddComponent<PointerClickRelay>().onClick = eventData => SelectEquipment(id);
+				var equipmentActor = equipmentObject.GetComponent<EquipmentActor>();
+				equipmentActor.id = id;
+				equipmentActor.onPointerClick.AddListener((equipmentId, eventData) => SelectEquipment(equipmentId));
 				equipment[id] = actor;
 			}
 		}

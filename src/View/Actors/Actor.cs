@@ -7,7 +7,7 @@ namespace View.Actors
 {
 	/// <summary>
 	/// While eventRedirectionTarget is set (an equipment in use), clicks on the actor go to that
-	/// target's click handlers.
+	/// target's click handlers; otherwise onPointerClick hands them on with the actor's id.
 	/// </summary>
 	public class Actor<IDType> : MonoBehaviour, IPointerClickHandler
 	{
@@ -27,6 +27,7 @@ namespace View.Actors
 		public OverheadUIIcon overheadUIIcon { get { return currentOverheadUIIcon; } }
 		protected OverheadUIIcon currentOverheadUIIcon { get; private set; }
 		protected GameObject eventRedirectionTarget { private get; set; }
+		public readonly ActorPointerClickEvent<IDType> onPointerClick = new ActorPointerClickEvent<IDType>();
 
 		protected void Awake()
 		{
@@ -85,6 +86,8 @@ namespace View.Actors
 			if (eventRedirectionTarget != null)
 				foreach (IPointerClickHandler handler in eventRedirectionTarget.GetComponents<IPointerClickHandler>())
 					handler.OnPointerClick(eventData);
+			else
+				onPointerClick.Invoke(id, eventData);
 		}
 
 		void OnDestroy()

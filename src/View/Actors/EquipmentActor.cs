@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Data.Estate.Info;
 
 namespace View.Actors
@@ -7,9 +8,10 @@ namespace View.Actors
 	/// An equipment of the room: users approach from approachOffset (local), use it at its own place
 	/// and turn, and leave back to the approaching point.
 	/// </summary>
-	public class EquipmentActor : MonoBehaviour, IEquipmentActor
+	public class EquipmentActor : MonoBehaviour, IEquipmentActor, IPointerClickHandler
 	{
 		public int id;
+		public readonly ActorPointerClickEvent<int> onPointerClick = new ActorPointerClickEvent<int>();
 
 		[SerializeField]
 		protected Vector3 approachOffset = new Vector3(0.0f, 0.0f, -1.0f);
@@ -21,6 +23,11 @@ namespace View.Actors
 		public void Init(IEquipmentInfo equipmentInfo)
 		{
 			this.equipmentInfo = equipmentInfo;
+		}
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			onPointerClick.Invoke(id, eventData);
 		}
 
 		public NavigationPoint? GetLastClosestApproachingPoint()
