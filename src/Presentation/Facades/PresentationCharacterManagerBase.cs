@@ -85,6 +85,9 @@ namespace Presentation.Facades
 
 		protected void Start()
 		{
+			// The HUD exercise selector sends the selected character to the exercise picked (initiator Player).
+			gui.hud.exerciseSelectorPanel.SetExercises(logic.GetClubExercises());
+			gui.hud.exerciseSelectorPanel.onExerciseSelected = exerciseId => logic.ExerciseRequest(logic.selectedCharacterId, exerciseId);
 		}
 
 		protected void OnDestroy()
@@ -170,7 +173,7 @@ namespace Presentation.Facades
 			ICharacterActor actor = actorObject.GetComponent<ICharacterActor>();
 			actor.Init(this, id, personInfo, room.roomConductor, DisplayMode.Normal, runtimeCharacterSetupData, characterActorSettings,
 				room.roomObject.transform.position, Quaternion.identity);
-			actorObject.AddComponent<PointerClickRelay>().onClick = eventData => OnCharacterClick(id, eventData);
+			actorObject.GetComponent<Actor<int>>().onPointerClick.AddListener(OnCharacterClick);
 			actors[id] = actor;
 
 			if (personInfo is IPersonTrainerInfo)
