@@ -60,7 +60,7 @@ namespace Example
 			case "type":
 				var input = FocusedInput();
 				if (input != null)
-					input.text += argument;
+					input.text += line.TrimStart().Substring(4).TrimStart(' ').Length == 0 ? "" : line.TrimStart().Substring(5);
 				break;
 			case "show":
 				if (words.Length == 1)
@@ -142,7 +142,9 @@ namespace Example
 
 		private void Show(GameObject root)
 		{
-			if (root != null)
+			if (root != null && !root.activeInHierarchy)
+				output.WriteLine(root.name + " (hidden)");
+			else if (root != null)
 				Show(root.transform, 0);
 			else
 				foreach (var o in UnityHost.roots.Where(o => o.activeSelf))
