@@ -74,7 +74,7 @@ namespace Presentation.Facades
 				actor.Init(item);
 				var equipmentActor = equipmentObject.GetComponent<EquipmentActor>();
 				equipmentActor.id = id;
-				equipmentActor.onPointerClick.AddListener((equipmentId, eventData) => SelectEquipment(equipmentId));
+				equipmentActor.onPointerClick.AddListener((equipmentId, eventData) => OnEquipmentClick(item));
 				equipment[id] = actor;
 			}
 		}
@@ -93,6 +93,17 @@ namespace Presentation.Facades
 		/// <summary>
 		/// A click selects the equipment, a second click on it deselects it.
 		/// </summary>
+		/// <summary>
+		/// A click on equipment in use (or on its user, whose clicks it receives) selects the user.
+		/// </summary>
+		private void OnEquipmentClick(Equipment item)
+		{
+			if (item.user != null)
+				GetComponent<ICharacterInteractionProvider>().SelectCharacter(item.user.id);
+			else
+				SelectEquipment(item.id);
+		}
+
 		private void SelectEquipment(int id)
 		{
 			int previousId = selectedEquipmentId;
