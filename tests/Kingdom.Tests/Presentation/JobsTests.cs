@@ -1,0 +1,128 @@
+using System.Linq;
+using Logic.Persons;
+using Logic.Trainers.Facade;
+using UnityEngine;
+using Xunit;
+using Example;
+
+namespace Kingdom.Tests.Presentation
+{
+	/// <summary>
+	/// One test per presentation job, through the start's scene and commands.
+	/// </summary>
+	public class JobsTests : SceneFixture
+	{
+		[Fact]
+		public void TrainersWindowIsLockedBelowTheFirstUnlockAndHasARowPerUnlock()
+		{
+			core.profile.level = 1;
+			Run("wait 0.1", "click _GUIRoot/hud/btnTrainers", "click _GUIRoot/hud/btnHQ");
+			Assert.False(Shown("_GUIRoot/windows/trainers"));
+			Assert.True(Shown("_GUIRoot/hud/btnTrainers/lock"));
+			Assert.Equal("Unlocks at level 2", Text("_GUIRoot/windows/hq/trainersLock/caption"));
+
+			core.profile.level = 2;
+			Run("key Escape", "click _GUIRoot/hud/btnHQ");
+			Assert.False(Shown("_GUIRoot/windows/hq/trainersLock"));
+			Run("click _GUIRoot/windows/hq/btnStaff", "click " + Trainers + "item0/btnHire", "click _GUIRoot/tutorial/modalMsgView/btnClose", "click _GUIRoot/hud/btnTrainers");
+			Assert.Equal(3, Host.Find(Trainers.TrimEnd('/')).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+			Assert.Equal("Mike", Text(Trainers + "item0/name"));
+			Assert.Equal("Level 1", Text(Trainers + "item0/level"));
+			Assert.Equal("300", Text(Trainers + "item1/hirePrice"));
+			Assert.True(Shown(Trainers + "item1/btnHire"));
+			Assert.False(Shown(Trainers + "item2/btnHire"));
+		}
+
+		[Fact]
+		public void HiringPaysNamesTheTrainerAndClosesTheWindowUnlessATutorialBlocks()
+		{
+			core.quests.tutorial.forceBlockTutorialsStart = true;
+			Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/btnHire");
+			Assert.True(Shown("_GUIRoot/windows/trainers"));
+			Assert.Empty(Game<LogicTrainers>().trainers);
+
+			core.quests.tutorial.forceBlockTutorialsStart = false;
+			int money = core.profile.money;
+			Run("click " + Trainers + "item0/btnHire");
+			Assert.False(Shown("_GUIRoot/windows/trainers"));
+			Assert.Equal("Mike joins your club!", Text("_GUIRoot/tutorial/modalMsgView/txtContent"));
+			Assert.Equal(money - 100, core.profile.money);
+			Assert.True(Shown("Club/Mike"));
+		}
+
+		[Fact]
+		public void AssigningMakesTheSelectedVisitorAClient()
+		{
+			Hire();
+			Run("wait 20", "click Club/Visitor 3");
+			Assert.True(Shown(Visitor + "btnAssignTrainer"));
+			Run("click " + Visitor + "btnAssignTrainer", "click " + Trainers + "item0/btnAssign");
+			Assert.False(Shown("_GUIRoot/windows/trainers"));
+			Assert.IsType<PersonTrainerClient>(core.persons.persons.Values.Single(p => p.name == "Visitor 3"));
+			Assert.Equal("Visitor 3", Text(Visitor + "name"));
+			Assert.True(Shown("Club/Visitor 3/SelectionCursor(Clone)"));
+			Run("click _GUIRoot/hud/btnTrainers");
+			Assert.True(Shown(Trainers + "item0/clientsHolder/TrainerClientSlot_0/inProgress"));
+		}
+
+		[Fact]
+		public void TrainingGivesExperienceAndTheLevelUpIconLevelsTheTrainerUp()
+		{
+			Hire();
+			Run("wait 20");
+			Assign("Visitor 3");
+			var particles = Host.Find("TrainerParticlesXP/particles").GetComponent<ParticleSystem>();
+			Run("key Escape", "wait 300");
+			Assert.True(particles.playCount > 0 && particles.lastBurst > 0);
+			Run("click _GUIRoot/hud/btnTrainers");
+			Assert.True(Shown(Trainers + "item0/clientsHolder/TrainerClientSlot_0/done"));
+			Run("key Escape");
+			var camera = Host.Find("Main Camera").transform.position;
+			Run("click Club/Mike/LevelUpIcon(Clone)", "wait 2");
+			Assert.Equal("Level 2", Text(Trainer + "level"));
+			Assert.Equal("0/12", Text(Trainer + "expTxt"));
+			Assert.NotEqual(camera, Host.Find("Main Camera").transform.position);
+		}
+
+		[Fact]
+		public void TrainerInfoShowsTheTrainerAndRenamesIt()
+		{
+			Hire();
+			Run("click " + Trainer + "btnInfo");
+			Assert.Equal("Bench", Text("_GUIRoot/windows/trainerInfo/bestWorkstation"));
+			Assert.Equal("Next client slot at level 2", Text("_GUIRoot/windows/trainerInfo/nextUnlockText"));
+			Run("click _GUIRoot/windows/trainerInfo/rename", "type  Jr", "");
+			Assert.Equal("Mike Jr", Text("_GUIRoot/windows/trainerInfo/name"));
+			Assert.Equal("Mike Jr", Game<LogicTrainers>().trainers.First().name);
+		}
+
+		[Fact]
+		public void SelectingATrainerShowsItsPanelAndClosingInfoPutsItBack()
+		{
+			Hire();
+			Run("wait 20", "click Club/Visitor 1", "click Club/Mike");
+			Assert.True(Shown(Trainer + "name"));
+			Assert.Equal("Mike", Text(Trainer + "name"));
+			Assert.Equal("Level 1", Text(Trainer + "level"));
+			Assert.Equal("0/6", Text(Trainer + "expTxt"));
+			Assert.Equal("Lvl 2", Text(Trainer + "clients/TrainerClientSlot_1/lvlUnlock"));
+			Run("click " + Trainer + "btnInfo", "click _GUIRoot/windows/trainerInfo/btnClose");
+			Assert.Equal("Mike", Text(Trainer + "name"));
+			Assert.True(Shown(Trainer + "portrait/Portrait"));
+		}
+
+		[Fact]
+		public void ClickingACharacterSelectsItUnlessAPopUpIsCurrent()
+		{
+			Run("wait 20", "click Club/Visitor 3");
+			Assert.True(Shown("Club/Visitor 3/SelectionCursor(Clone)"));
+			Assert.Equal("Visitor 3", Text(Visitor + "name"));
+			Assert.True(Shown("_GUIRoot/hud/exerciseSelector/exercises/exercise0"));
+
+			Run("click " + Visitor + "btnKick", "click Club/Visitor 2");
+			Assert.True(Shown("_GUIRoot/windows/confirmWnd"));
+			Assert.NotEqual("Visitor 2", Text(Visitor + "name"));
+			Assert.False(Shown("Club/Visitor 2/SelectionCursor(Clone)"));
+		}
+	}
+}
