@@ -39,7 +39,7 @@ namespace Logic.PlayerProfile
 		{
 			get
 			{
-				return data.items.Select(i => new StorageItemInfo { id = i.id, sprite = new Sprite("item" + i.id), hintTitle = Loc.Get(i.hintTitle), hintDesc = Loc.Get(i.hintDesc) }).ToList();
+				return data.items.Where(i => GetResourcesCount(i.id) > 0).Select(i => new StorageItemInfo { id = i.id, sprite = new Sprite("item" + i.id), hintTitle = Loc.Get(i.hintTitle), hintDesc = Loc.Get(i.hintDesc) }).ToList();
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using Data.Person;
 using Logic.Persons;
 using Logic.Trainers.Facade;
 using UnityEngine;
@@ -123,6 +124,107 @@ namespace Kingdom.Tests.Presentation
 			Assert.True(Shown("_GUIRoot/windows/confirmWnd"));
 			Assert.NotEqual("Visitor 2", Text(Visitor + "name"));
 			Assert.False(Shown("Club/Visitor 2/SelectionCursor(Clone)"));
+		}
+
+		[Fact]
+		public void ExercisingVisitorShowsTheSkipPanelAndSkippingEndsTheExercise()
+		{
+			Run("wait 20", "click Club/Visitor 3", "click _GUIRoot/hud/exerciseSelector/exercises/exercise0", "wait 6", "click Club/Visitor 1", "click Club/Visitor 3");
+			Assert.Equal("Visitor 3", Text(Visitor + "name"));
+			Assert.Equal("00:05", Text("_GUIRoot/hud/skipPanel/time"));
+			Assert.Equal("0", Text("_GUIRoot/hud/skipPanel/btnSkip/price"));
+			Assert.Equal("state <state_13>", Run("show Club/Visitor 3/FadingIcon(Clone)").Split('\n')[1].Trim());
+			Run("click _GUIRoot/hud/skipPanel/btnSkip");
+			Assert.NotEqual(PersonState.Workout, Person("Visitor 3").state);
+			Assert.False(Shown("_GUIRoot/hud/skipPanel"));
+		}
+
+		[Fact]
+		public void KickAsksFirstAndClaimPaysTheReward()
+		{
+			Run("wait 20", "click Club/Visitor 2", "click " + Visitor + "btnKick");
+			Assert.Equal("Send this visitor away?", Text("_GUIRoot/windows/confirmWnd/message"));
+			Assert.NotEqual(PersonState.Leaving, Person("Visitor 2").state);
+			Run("click _GUIRoot/windows/confirmWnd/btnConfirm");
+			Assert.Equal(PersonState.Leaving, Person("Visitor 2").state);
+
+			Complete("Visitor 3");
+			int money = core.profile.money;
+			Run("click Club/Visitor 3");
+			Assert.True(Shown(Visitor + "btnClaim"));
+			Run("click Club/Visitor 3/OverheadIcon(Clone)");
+			Assert.Equal(money + 30, core.profile.money);
+			Assert.Equal(PersonState.Leaving, Person("Visitor 3").state);
+		}
+
+		[Fact]
+		public void ClickingTheFloorMovesTheSelectedCharacterThere()
+		{
+			Run("wait 20", "click Club 2 3");
+			Assert.False(Shown("Club/MoveDestinationCursor(Clone)"));
+			Run("click Club/Visitor 1", "click Club 2 3");
+			Assert.Equal(new Vector3(2, 0, 3), Host.Find("Club/MoveDestinationCursor(Clone)").transform.localPosition);
+			Run("wait 10");
+			Assert.Equal(new Vector3(2, 0, 3), Host.Find("Club/Visitor 1").transform.position);
+		}
+
+		[Fact]
+		public void QuestListCountsRowsAndSelectsTheRowsVisitor()
+		{
+			core.profile.level = 3;
+			Run("wait 20", "click _GUIRoot/hud/visitorQuests");
+			Assert.Equal("3/3", Text("_GUIRoot/windows/visitorQuests/visitorCount"));
+			Assert.Equal("3/3", Text("_GUIRoot/hud/visitorQuests/count"));
+			Assert.Equal("0/2", Text("_GUIRoot/windows/visitorQuests/items/item1/normal/objectives"));
+			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item3/nextVisitor"));
+			Run("click _GUIRoot/windows/visitorQuests/items/item1/btnSelect");
+			Assert.Equal("Visitor 2", Text(Visitor + "name"));
+			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item1/selected"));
+			Run("click _GUIRoot/windows/visitorQuests/items/item3/btnSelect");
+			Assert.True(Shown("_GUIRoot/windows/styleWindow"));
+		}
+
+		[Fact]
+		public void VisitorPanelShowsNameTasksRewardAndButtons()
+		{
+			Run("wait 20", "click Club/Visitor 3");
+			Assert.Equal("0/1", Text(Visitor + "tasks/task1/content/count"));
+			Assert.Equal("1", Text(Visitor + "tasks/task1/content/tier"));
+			Assert.Equal("30 coins, 4 xp", Text(Visitor + "rewards"));
+			Assert.True(Shown(Visitor + "btnKick"));
+			Assert.False(Shown(Visitor + "btnClaim"));
+		}
+
+		[Fact]
+		public void StorageWindowListsItemsAndDeletesOneUnitAClick()
+		{
+			Run("click _GUIRoot/hud/storage");
+			Assert.Equal("4/20", Text("_GUIRoot/windows/storage/capacity"));
+			Assert.Equal("x3", Text("_GUIRoot/windows/storage/items/item0/count"));
+			Run("click _GUIRoot/windows/storage/delete", "click _GUIRoot/windows/storage/items/item1/delete");
+			Assert.False(Shown("_GUIRoot/windows/storage/items/item1"));
+			Assert.Equal("3/20", Text("_GUIRoot/windows/storage/capacity"));
+			Run("wait 2");
+			Assert.Equal("3/20", Text("_GUIRoot/hud/storage/items"));
+			Run("click _GUIRoot/windows/storage/upgrade");
+			Assert.Equal("Storage grew from 20 to 40", Text("_GUIRoot/windows/confirmWnd/message"));
+			// The open window's person handlers are static: closing it takes them off.
+			Run("key Escape");
+		}
+
+		[Fact]
+		public void StyleWindowShowsTheStyleAndItsButtonsHideIt()
+		{
+			Run("wait 20", "click Club/Visitor 1", "click _GUIRoot/hud/btnStyle");
+			Assert.False(Shown("Club/Visitor 1/SelectionCursor(Clone)"));
+			Assert.Equal("2", Text("_GUIRoot/windows/styleWindow/styleLevel"));
+			Assert.Equal("9/20", Text("_GUIRoot/windows/styleWindow/stylePoints"));
+			Assert.Equal("2", Text("_GUIRoot/windows/styleWindow/decorCount"));
+			Run("click _GUIRoot/windows/styleWindow/btnBuyDecor");
+			Assert.False(Shown("_GUIRoot/windows/styleWindow"));
+			Assert.True(Shown("_GUIRoot/windows/shopUltimate"));
+			Run("click _GUIRoot/hud/btnStyle", "click _GUIRoot/windows/styleWindow/btnExpand");
+			Assert.False(Shown("_GUIRoot/windows/styleWindow"));
 		}
 	}
 }

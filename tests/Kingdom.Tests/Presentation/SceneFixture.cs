@@ -45,6 +45,14 @@ namespace Kingdom.Tests.Presentation
 		protected static string Text(string path) { return Host.Find(path).GetComponent<Text>().text; }
 		protected const string Trainers = "_GUIRoot/windows/trainers/items/", Visitor = "_GUIRoot/hud/personPanel/visitor/", Trainer = "_GUIRoot/hud/personPanel/trainer/";
 
+		protected static global::Logic.Persons.Person Person(string name) { return core.persons.persons.Values.Single(p => p.name == name); }
+
+		protected static void Complete(string visitor)
+		{
+			foreach (var o in ((global::Logic.Persons.PersonVisitor)Person(visitor)).visitorQuest.objectives)
+				o.data.iterationsDone = o.data.iterationsGoal;
+		}
+
 		protected void Hire()
 		{
 			Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/btnHire", "click _GUIRoot/tutorial/modalMsgView/btnClose");
