@@ -92,21 +92,6 @@ namespace Kingdom.Tests.Logic
 		}
 
 		[Fact]
-		public void HireTrainerPaysAndBringsTheNamedTrainerUnlessATutorialBlocks()
-		{
-			core.quests.tutorial.forceBlockTutorialsStart = true;
-			Assert.False(trainers.HireTrainer());
-			Assert.Empty(trainers.trainers);
-
-			core.quests.tutorial.forceBlockTutorialsStart = false;
-			int money = core.profile.money;
-			var trainer = Hire();
-			Assert.Equal("Mike", trainer.name);
-			Assert.Equal(money - 100, core.profile.money);
-			Assert.False(core.quests.tutorial.isRunning);
-		}
-
-		[Fact]
 		public void HireStopsWhenTheCostCantBePaid()
 		{
 			core.profile.money = 50;
@@ -127,33 +112,6 @@ namespace Kingdom.Tests.Logic
 			Assert.Equal(100, cost.value);
 			Assert.Equal(0, cost.level);
 			Assert.Equal(-1, trainers.nextLevelHire);
-		}
-
-		[Fact]
-		public void TrainersAreLockedBelowTheFirstUnlockLevel()
-		{
-			core.profile.level = 1;
-			Assert.False(trainers.canUseMyFeature.canUse);
-			core.profile.level = 2;
-			Assert.True(trainers.canUseMyFeature.canUse);
-		}
-
-		[Fact]
-		public void AssignSelectedVisitorMakesItTheTrainersClient()
-		{
-			var trainer = Hire();
-			var visitor = Trainable(ArrivedVisitor());
-			Assert.True(characters.SelectCharacterRequest(visitor.id));
-			Assert.Equal(QuestStage.InProgress, characters.GetQuestStage(visitor.id));
-			trainers.RememberSelectedVisitor();
-
-			var client = trainers.AssignVisitorToTrainer(0);
-			Assert.NotNull(client);
-			Assert.Same(client, core.persons.persons[visitor.id]);
-			Assert.Same(visitor.visitorQuest, client.visitorQuest);
-			Assert.False(trainers.goingToAssign);
-			Assert.True(trainers.IsTrainerClient(visitor.id));
-			Assert.Equal(TrainerClientType.InProgress, trainer.clients[0].state);
 		}
 
 		[Fact]

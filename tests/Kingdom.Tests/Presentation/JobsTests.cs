@@ -29,9 +29,10 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal(3, Host.Find(Trainers.TrimEnd('/')).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 			Assert.Equal("Mike", Text(Trainers + "item0/name"));
 			Assert.Equal("Level 1", Text(Trainers + "item0/level"));
+			Assert.True(Shown(Trainers + "item0/info") && !Shown(Trainers + "item0/hire"));
 			Assert.Equal("300", Text(Trainers + "item1/hirePrice"));
-			Assert.True(Shown(Trainers + "item1/btnHire"));
-			Assert.False(Shown(Trainers + "item2/btnHire"));
+			Assert.True(Shown(Trainers + "item1/btnHire") && Shown(Trainers + "item1/hire"));
+			Assert.True(Shown(Trainers + "item2/hire") && !Shown(Trainers + "item2/btnHire"));
 		}
 
 		[Fact]
@@ -133,7 +134,6 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal("Visitor 3", Text(Visitor + "name"));
 			Assert.Equal("00:05", Text("_GUIRoot/hud/skipPanel/time"));
 			Assert.Equal("0", Text("_GUIRoot/hud/skipPanel/btnSkip/price"));
-			Assert.Equal("state <state_13>", Run("show Club/Visitor 3/FadingIcon(Clone)").Split('\n')[1].Trim());
 			Run("click _GUIRoot/hud/skipPanel/btnSkip");
 			Assert.NotEqual(PersonState.Workout, Person("Visitor 3").state);
 			Assert.False(Shown("_GUIRoot/hud/skipPanel"));

@@ -3,6 +3,9 @@ using Data.Person;
 using Data.Quests;
 using Logic.Persons;
 using Logic.Persons.Facade;
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Kingdom.Tests.Presentation
@@ -106,8 +109,10 @@ namespace Kingdom.Tests.Presentation
 			Run("click Club/Visitor 1");
 			Assert.True(Shown(Visitor + "noTrainerWithSkill"));
 			Assert.False(Shown(Visitor + "btnAssignTrainer") || Shown(Visitor + "trainerNotAvailable"));
+			Host.Find("_GUIRoot").GetComponent<global::View.UI.GUIRoot>().hud.personPanel.trainer.genericView.GetComponent<Image>("bg").color = Color.red;
 			Assign("Visitor 3");
 			Assert.True(Shown(Visitor + "workingWithTrainer"));
+			Assert.Equal(Color.red, Host.Find(Visitor + "bg").GetComponent<Image>().color);
 			Assert.False(Shown(Visitor + "btnAssignTrainer") || Shown(Visitor + "btnKick") || Shown(Visitor + "noTrainerWithSkill"));
 		}
 

@@ -213,18 +213,72 @@ namespace Kingdom.Tests.View
 		}
 
 		[Fact]
-		public void MarkersArePlacedAroundTheSize()
+		public void BodyControllerShowsTheVariationOfTheMoodAndBodyType()
+		{
+			RuntimeCharacterSetupData rcsd = SetupData();
+			for (int i = 0; i < 3; i++)
+			{
+				var sets = new GameObject[i == 0 ? 1 : 2][];
+				for (int v = 0; v < sets.Length; v++)
+					sets[v] = new[] { Part(i + "_" + v + "_0"), Part(i + "_" + v + "_1") };
+				rcsd.bodyParts[i].partSets = sets;
+			}
+			GameObject go = new GameObject("body");
+			CharacterBodyController body = go.AddComponent<CharacterBodyController>();
+			var appearance = new Person().appearance;
+			foreach (var part in appearance.bodyParts)
+				part.meshIdx = 1;
+			appearance.bodyType = PersonAppearance.BodyType.Female;
+
+			body.Customize(rcsd, appearance);
+			Assert.Equal(new[] { "0_0_1", "1_1_1", "2_1_1" }, Active(go));
+			appearance.bodyType = PersonAppearance.BodyType.Male;
+			appearance.bodyParts[1].meshIdx = 0;
+			body.Customize(rcsd, appearance);
+			Assert.Equal(new[] { "0_0_1", "1_0_1", "2_0_1" }, Active(go));
+		}
+
+		static GameObject Part(string name)
+		{
+			GameObject part = new GameObject(name);
+			part.AddComponent<SkinnedMeshRenderer>().sharedMesh = new Mesh { name = name };
+			return part;
+		}
+
+		static string[] Active(GameObject go)
+		{
+			var names = new List<string>();
+			foreach (Transform child in go.transform)
+				if (child.gameObject.activeSelf)
+					names.Add(child.name);
+			return names.ToArray();
+		}
+
+		[Fact]
+		public void MarkersArePlacedAroundTheSizeAndShowWhereTheRoomGoesOn()
 		{
 			EquipmentMovementMarker marker = new GameObject("marker").AddComponent<EquipmentMovementMarker>();
 			marker.minXMarker = new GameObject("minX");
+			marker.maxXMarker = new GameObject("maxX");
+			marker.minYMarker = new GameObject("minY");
 			marker.maxYMarker = new GameObject("maxY");
+			Func<bool[]> shown = () => new[] { marker.minXMarker.activeSelf, marker.maxXMarker.activeSelf, marker.minYMarker.activeSelf, marker.maxYMarker.activeSelf };
 
 			marker.UpdateSize(new Vector2(2, 4), 1, 0);
 			marker.UpdateSize(Vector2.zero, 0, 0);
-
 			Assert.Equal(new Vector3(-1, 0, 0), marker.minXMarker.transform.localPosition);
 			Assert.Equal(new Vector3(0, 0, 2), marker.maxYMarker.transform.localPosition);
 			Assert.Equal(0f, marker.transform.localRotation.eulerAngles.y, 2);
+
+			var room = new RoomCoordinates(5, 5);
+			marker.UpdateState(new EquipmentPlacement { position = new RoomCoordinates(0, 3), heading = 0 }, new RoomCoordinates(2, 1), room, false);
+			Assert.Equal(new[] { false, true, true, true }, shown());
+			marker.UpdateState(new EquipmentPlacement { position = new RoomCoordinates(3, 3), heading = 1 }, new RoomCoordinates(1, 2), room, false);
+			Assert.Equal(new[] { true, false, true, true }, shown());
+			marker.UpdateState(new EquipmentPlacement { position = new RoomCoordinates(1, 1), heading = 0 }, new RoomCoordinates(1, 1), room, true);
+			Assert.Equal(new[] { true, true, false, false }, shown());
+			marker.UpdateState(new EquipmentPlacement { position = new RoomCoordinates(1, 1), heading = 3 }, new RoomCoordinates(1, 1), room, true);
+			Assert.Equal(new[] { false, false, true, true }, shown());
 		}
 
 		class FakeActor : IActor<int>
