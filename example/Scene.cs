@@ -76,6 +76,9 @@ namespace Example
 			var trainers = Child(windows, "trainers", false);
 			var item = Child(Child(trainers, "items", true), "item", false);
 			var slot = Prefab("TrainerClientSlot");
+			// The row's hire part and the slot's task markers sit in the panels that their view modes switch.
+			Aliased(Child(item, "hire", true), "btnHire", "hirePrice", "hirePriceIcon");
+			Aliased(Child(slot, "inProgress", false), "task0", "task1", "task2", "taskDone0", "taskDone1", "taskDone2");
 			slot.AddComponent<TrainerClientInfoView>();
 			item.AddComponent<TrainersViewItem>().clientSlotPrefab = slot;
 
@@ -203,6 +206,12 @@ namespace Example
 			child.transform.SetParent(parent.transform, false);
 			child.SetActive(active);
 			return child;
+		}
+
+		static void Aliased(GameObject panel, params string[] aliases)
+		{
+			foreach (string alias in aliases)
+				Child(panel, alias, true).AddComponent<View.UI.Base.UIGenericView>().alias = alias;
 		}
 
 		static void Set(object target, string name, object value)

@@ -25,27 +25,27 @@ namespace Kingdom.Tests.Presentation
 			core.profile.level = 2;
 			Run("key Escape", "click _GUIRoot/hud/btnHQ");
 			Assert.False(Shown("_GUIRoot/windows/hq/trainersLock"));
-			Run("click _GUIRoot/windows/hq/btnStaff", "click " + Trainers + "item0/btnHire", "click _GUIRoot/tutorial/modalMsgView/btnClose", "click _GUIRoot/hud/btnTrainers");
+			Run("click _GUIRoot/windows/hq/btnStaff", "click " + Trainers + "item0/hire/btnHire", "click _GUIRoot/tutorial/modalMsgView/btnClose", "click _GUIRoot/hud/btnTrainers");
 			Assert.Equal(3, Host.Find(Trainers.TrimEnd('/')).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
 			Assert.Equal("Mike", Text(Trainers + "item0/name"));
 			Assert.Equal("Level 1", Text(Trainers + "item0/level"));
 			Assert.True(Shown(Trainers + "item0/info") && !Shown(Trainers + "item0/hire"));
-			Assert.Equal("300", Text(Trainers + "item1/hirePrice"));
-			Assert.True(Shown(Trainers + "item1/btnHire") && Shown(Trainers + "item1/hire"));
-			Assert.True(Shown(Trainers + "item2/hire") && !Shown(Trainers + "item2/btnHire"));
+			Assert.Equal("300", Text(Trainers + "item1/hire/hirePrice"));
+			Assert.True(Shown(Trainers + "item1/hire/btnHire") && Shown(Trainers + "item1/hire"));
+			Assert.True(Shown(Trainers + "item2/hire") && !Shown(Trainers + "item2/hire/btnHire"));
 		}
 
 		[Fact]
 		public void HiringPaysNamesTheTrainerAndClosesTheWindowUnlessATutorialBlocks()
 		{
 			core.quests.tutorial.forceBlockTutorialsStart = true;
-			Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/btnHire");
+			Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/hire/btnHire");
 			Assert.True(Shown("_GUIRoot/windows/trainers"));
 			Assert.Empty(Game<LogicTrainers>().trainers);
 
 			core.quests.tutorial.forceBlockTutorialsStart = false;
 			int money = core.profile.money;
-			Run("click " + Trainers + "item0/btnHire");
+			Run("click " + Trainers + "item0/hire/btnHire");
 			Assert.False(Shown("_GUIRoot/windows/trainers"));
 			Assert.Equal("Mike joins your club!", Text("_GUIRoot/tutorial/modalMsgView/txtContent"));
 			Assert.Equal(money - 100, core.profile.money);

@@ -89,7 +89,7 @@ namespace Kingdom.Tests.Presentation
 						Assert.Equal(price.Item2, Text("_GUIRoot/hud/skipPanel/btnSkip/price"));
 				}
 				exercise.interruptType = Exercise.InterruptType.ForBucksNoFree;
-				Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/btnHire");
+				Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/hire/btnHire");
 				Select("Visitor 3");
 				Assert.Equal("0", Text("_GUIRoot/hud/skipPanel/btnSkip/price"));
 			}

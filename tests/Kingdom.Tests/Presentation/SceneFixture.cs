@@ -55,7 +55,7 @@ namespace Kingdom.Tests.Presentation
 
 		protected void Hire()
 		{
-			Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/btnHire", "click _GUIRoot/tutorial/modalMsgView/btnClose");
+			Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/hire/btnHire", "click _GUIRoot/tutorial/modalMsgView/btnClose");
 		}
 
 		protected void Assign(string visitor)

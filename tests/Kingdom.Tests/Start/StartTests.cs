@@ -20,9 +20,9 @@ namespace Kingdom.Tests.Start
 
 		// README sessions fed to the start on standard input, with what they print.
 		[Theory]
-		[InlineData("click _GUIRoot/hud/btnTrainers|show _GUIRoot/windows/trainers/items/item0/hirePrice|show _GUIRoot/windows/trainers/items/item1/btnHire",
+		[InlineData("click _GUIRoot/hud/btnTrainers|show _GUIRoot/windows/trainers/items/item0/hire/hirePrice|show _GUIRoot/windows/trainers/items/item1/hire/btnHire",
 			"hirePrice: 100|btnHire (hidden)")]
-		[InlineData("click _GUIRoot/hud/btnTrainers|click _GUIRoot/windows/trainers/items/item0/btnHire|click _GUIRoot/tutorial/modalMsgView/btnClose|click _GUIRoot/hud/personPanel/trainer/btnInfo|click _GUIRoot/windows/trainerInfo/rename|type  Jr||show _GUIRoot/windows/trainerInfo/name",
+		[InlineData("click _GUIRoot/hud/btnTrainers|click _GUIRoot/windows/trainers/items/item0/hire/btnHire|click _GUIRoot/tutorial/modalMsgView/btnClose|click _GUIRoot/hud/personPanel/trainer/btnInfo|click _GUIRoot/windows/trainerInfo/rename|type  Jr||show _GUIRoot/windows/trainerInfo/name",
 			"name: Mike Jr")]
 		[InlineData("wait 20|click Club/Visitor 2|click _GUIRoot/hud/personPanel/visitor/btnKick|show _GUIRoot/windows/confirmWnd/message|click _GUIRoot/windows/confirmWnd/btnConfirm|wait 30|show Club/Visitor 2",
 			"message: Send this visitor away?|nothing at Club/Visitor 2")]
