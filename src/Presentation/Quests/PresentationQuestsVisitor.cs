@@ -109,7 +109,7 @@ namespace Presentation.Quests
 				return;
 			}
 
-			for (int i = 0; i < visitorQuestsList.Count && i < view.items.Count; ++i) {
+			for (int i = 0; i < visitorQuestsList.Count; ++i) {
 				VisitorQuestLogic      visitorQuestLogic = visitorQuestsList[i];
 				View.UI.VisitorQuestsViewItem visitorQuestsViewItem = view.items[i];
 				
