@@ -5,11 +5,11 @@ namespace View.UI.HUD
 {
 	public class HUDSportsmanPanel : UIGenericMonoBehaviour
 	{
-		public PresentationCharacterManagerBase manager { get; private set; }
-
+		/// <summary>
+		/// The plain panel needs nothing of the manager that the character presenter hands in.
+		/// </summary>
 		public void Init(PresentationCharacterManagerBase manager)
 		{
-			this.manager = manager;
 		}
 	}
 }

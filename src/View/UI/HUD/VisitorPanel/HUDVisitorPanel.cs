@@ -18,7 +18,6 @@ namespace View.UI.HUD.VisitorPanel
 		public Action OnClaimRequest { get; set; }
 		public Action OnKickRequest { get; set; }
 		public Action OnAssignTrainer { get; set; }
-		public PresentationCharacterManagerBase manager { get; private set; }
 		public string personName { set { genericView.SetText("name", value); } }
 		public CharacterPortrait portrait { set { portraitObject = CharacterPortrait.Swap(portraitObject, value, genericView.GetTransform("portrait", false)); } }
 		public bool btnAssignTrainerOn { set { genericView.SetActive("btnAssignTrainer", value); } }
@@ -48,9 +47,11 @@ namespace View.UI.HUD.VisitorPanel
 			genericView.SetButtonCallback("btnAssignTrainer", () => Call(OnAssignTrainer));
 		}
 
+		/// <summary>
+		/// The plain panel needs nothing of the manager that the character presenter hands in.
+		/// </summary>
 		public void Init(PresentationCharacterManagerBase manager)
 		{
-			this.manager = manager;
 		}
 
 		static void Call(Action action)
