@@ -23,6 +23,7 @@ namespace Logic.Quests
 		public List<VisitorQuestLogic> visitorQuests { get; } = new List<VisitorQuestLogic>();
 		public Dictionary<int, JuiceQuestLogic> juiceQuests { get; } = new Dictionary<int, JuiceQuestLogic>();
 		internal PersonVisitor exercisingVisitor;
+		public event System.Action onVisitorQuestsUpdated;
 
 		public QuestsManager(GameCore core)
 		{
@@ -34,9 +35,11 @@ namespace Logic.Quests
 
 		public void Tick()
 		{
-			int capacity = core.rooms.capacity.GetStyleCapacity(core.rooms.clubName);
+			int capacity = core.rooms.capacity.GetStyleCapacity(core.rooms.clubName), count = visitorQuests.Count;
 			while (visitorQuests.Count < capacity)
 				visitorQuests.Add(new VisitorQuestLogic(this, GameTime.now.AddSeconds(DataTables.instance.club.arrivalSeconds)));
+			if (visitorQuests.Count != count)
+				onVisitorQuestsUpdated?.Invoke();
 
 			foreach (var q in visitorQuests.ToArray())
 				if (q.timer.HasValue && GameTime.now >= q.timer.Value)
@@ -50,6 +53,7 @@ namespace Logic.Quests
 			var visitor = core.persons.CreateVisitor(quest);
 			quest.visitorId = visitor.id;
 			quest.visitorName = visitor.name;
+			onVisitorQuestsUpdated?.Invoke();
 		}
 
 		internal void SkipTimer(VisitorQuestLogic quest)
@@ -94,6 +98,7 @@ namespace Logic.Quests
 			core.profile.AddExperience(quest.reward.experience);
 			quest.closed = true;
 			core.statistics.OnQuestCompleted(QuestType.Visitor);
+			onVisitorQuestsUpdated?.Invoke();
 			return true;
 		}
 
@@ -106,6 +111,7 @@ namespace Logic.Quests
 				visitorQuests.Remove(quest);
 			}
 			core.persons.Leave(visitor);
+			onVisitorQuestsUpdated?.Invoke();
 		}
 	}
 }

@@ -34,6 +34,12 @@ namespace Presentation.Facades
 			visitorQuests.SelectVisitorById += id => characterInteractionProvider.SelectCharacter(id);
 		}
 
+		[BridgeBinder.BindBridgeEvent("VisitorQuestsUpdatedEvent")]
+		private void OnVisitorQuestsUpdatedEvent()
+		{
+			visitorQuests.ScheduleUpdateView();
+		}
+
 		private void OnDestroy()
 		{
 			if (visitorQuests != null)

@@ -108,6 +108,8 @@ namespace Presentation.Quests
 				Debug.LogError("PresentationQuestsVisitor logic.quests == null");
 				return;
 			}
+			if (updateViewJob != null)
+				return;
 
 			for (int i = 0; i < visitorQuestsList.Count; ++i) {
 				VisitorQuestLogic      visitorQuestLogic = visitorQuestsList[i];

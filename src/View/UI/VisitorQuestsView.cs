@@ -5,7 +5,7 @@ using View.UI.Base;
 namespace View.UI
 {
 	/// <summary>
-	/// The quest list; while shown, once its rows are made, it asks for a live update every frame.
+	/// The quest list; while shown it asks for a live update every frame.
 	/// </summary>
 	public class VisitorQuestsView : UIBaseView
 	{
@@ -21,7 +21,7 @@ namespace View.UI
 
 		void Update()
 		{
-			if (OnLiveUpdate_Callback != null && items.Count > 0)
+			if (OnLiveUpdate_Callback != null)
 				OnLiveUpdate_Callback();
 		}
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Logic.Rooms.Facade;
@@ -8,10 +9,28 @@ namespace Logic.Quests.Visitor
 	[BridgeBinder.BindBridgeInterface(typeof(Presentation.Facades.PresentationQuests))]
 	public class VisitorQuestsManager : Logic.FacadesBase.BaseLogicFacade
 	{
+		public event Action VisitorQuestsUpdatedEvent;
+
 		[BridgeBinder.BindBridgeSubscribe]
 		private void Subscribe(Presentation.Facades.PresentationQuests presenter)
 		{
 			gameCore.quests.tutorial.Presenter = presenter;
+		}
+
+		private void Awake()
+		{
+			gameCore.quests.onVisitorQuestsUpdated += OnVisitorQuestsUpdated;
+		}
+
+		private void OnDestroy()
+		{
+			if (gameCore != null)
+				gameCore.quests.onVisitorQuestsUpdated -= OnVisitorQuestsUpdated;
+		}
+
+		private void OnVisitorQuestsUpdated()
+		{
+			VisitorQuestsUpdatedEvent?.Invoke();
 		}
 
 		public bool isTutorialRunning { get { return gameCore.quests.tutorial.isRunning; } }
