@@ -38,6 +38,9 @@ namespace Data
 			public int sportsmenMax { get; set; }
 			public float arrivalSeconds { get; set; }
 			public float sportsmanChance { get; set; }
+			public int expandCells { get; set; }
+			public int expandSizePoints { get; set; }
+			public int expandSportsmen { get; set; }
 			public EquipmentRow[] equipment { get; set; }
 		}
 

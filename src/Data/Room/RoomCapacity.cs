@@ -8,18 +8,19 @@ namespace Data.Room
 	/// </summary>
 	public class RoomCapacity
 	{
-		private readonly System.Func<string, int> equipmentStyle;
+		private readonly System.Func<string, int> equipmentStyle, sizeStyle;
 
-		public RoomCapacity(System.Func<string, int> equipmentStyle)
+		public RoomCapacity(System.Func<string, int> equipmentStyle, System.Func<string, int> sizeStyle)
 		{
 			this.equipmentStyle = equipmentStyle;
+			this.sizeStyle = sizeStyle;
 		}
 
 		private static DataTables.ClubData club { get { return DataTables.instance.club; } }
 
 		public int GetTotalStylePoints(string roomName)
 		{
-			return GetNormalStylePoints(roomName) + club.sizePoints;
+			return GetNormalStylePoints(roomName) + sizeStyle(roomName);
 		}
 
 		public int GetNormalStylePoints(string roomName)

@@ -7,7 +7,8 @@ using Logic.Estate;
 namespace Logic.Rooms
 {
 	/// <summary>
-	/// The club room: its name, size, equipment and style capacity, from the tables.
+	/// The club room: its name, size, equipment and style capacity, from the tables; each expansion
+	/// grows its size, its size style points and its sportsmen places by one step.
 	/// </summary>
 	public class RoomsLogic
 	{
@@ -15,6 +16,8 @@ namespace Logic.Rooms
 		public RoomCoordinates clubSize { get; private set; }
 		public List<Equipment> equipment { get; } = new List<Equipment>();
 		public RoomCapacity capacity { get; private set; }
+		public int expansions { get; private set; }
+		public int sizePoints { get { return DataTables.instance.club.sizePoints + expansions * DataTables.instance.club.expandSizePoints; } }
 
 		public RoomsLogic()
 		{
@@ -28,7 +31,14 @@ namespace Logic.Rooms
 					estateType = DataTables.instance.GetEstateType(e.estateType),
 					placement = new EquipmentPlacement { heading = e.heading, position = new RoomCoordinates(e.x, e.y) }
 				});
-			capacity = new RoomCapacity(room => room == clubName ? equipment.Sum(e => e.estateType.style) : 0);
+			capacity = new RoomCapacity(room => room == clubName ? equipment.Sum(e => e.estateType.style) : 0, room => sizePoints);
+		}
+
+		public void Expand()
+		{
+			expansions++;
+			int cells = DataTables.instance.club.expandCells;
+			clubSize = new RoomCoordinates(clubSize.x + cells, clubSize.y + cells);
 		}
 
 		public bool Contains(RoomCoordinates cell)

@@ -191,6 +191,11 @@ namespace Presentation.Facades
 			}
 		}
 
+		public void ShowStyleWindowRequest()
+		{
+			gui.styleWindow.Show();
+		}
+
 		public virtual void MoveCharacterRequest(int id, RoomCoordinates position)
 		{
 			ICharacterActor actor;

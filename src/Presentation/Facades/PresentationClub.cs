@@ -62,6 +62,7 @@ namespace Presentation.Facades
 				if (onFloorPointerClick != null)
 					onFloorPointerClick(eventData, roomName);
 			};
+			club.roomObject.GetComponent<RoomView>().onStartExpand += roomName => logic.ExpandRoom(RoomType.Club);
 
 			foreach (Equipment item in logic.GetEquipment(RoomType.Club))
 			{

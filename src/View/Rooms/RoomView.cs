@@ -16,6 +16,7 @@ namespace View.Rooms
 		RoomConductor conductor;
 
 		public event Action<PointerEventData, string> onFloorPointerClick;
+		public event Action<string> onStartExpand;
 
 		public RoomConductor roomConductor
 		{
@@ -32,6 +33,8 @@ namespace View.Rooms
 		public void StartExpand()
 		{
 			Debug.Log("Room '" + roomName + "' starts expanding.");
+			if (onStartExpand != null)
+				onStartExpand(roomName);
 		}
 
 		public void OnPointerClick(PointerEventData eventData)

@@ -171,16 +171,25 @@ namespace Kingdom.Tests.Presentation
 		[Fact]
 		public void QuestListCountsRowsAndSelectsTheRowsVisitor()
 		{
-			core.profile.level = 3;
-			Run("wait 20", "click _GUIRoot/hud/visitorQuests");
+			Run("wait 1");
+			Assert.Equal("0/3", Text("_GUIRoot/hud/visitorQuests/count"));
+			Run("click _GUIRoot/hud/visitorQuests");
+			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item1/timer"));
+			Run("wait 20");
+			Assert.False(Shown("_GUIRoot/windows/visitorQuests/items/item1/timer"));
 			Assert.Equal("3/3", Text("_GUIRoot/windows/visitorQuests/visitorCount"));
-			Assert.Equal("3/3", Text("_GUIRoot/hud/visitorQuests/count"));
+			core.rooms.Expand();
+			Run("wait 1");
+			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item3/timer"));
+			core.profile.level = 3;
+			Run("key Escape", "click _GUIRoot/hud/visitorQuests");
+			Assert.Equal("3/4", Text("_GUIRoot/hud/visitorQuests/count"));
 			Assert.Equal("0/2", Text("_GUIRoot/windows/visitorQuests/items/item1/normal/objectives"));
-			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item3/nextVisitor"));
+			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item4/nextVisitor"));
 			Run("click _GUIRoot/windows/visitorQuests/items/item1/btnSelect");
 			Assert.Equal("Visitor 2", Text(Visitor + "name"));
 			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item1/selected"));
-			Run("click _GUIRoot/windows/visitorQuests/items/item3/btnSelect");
+			Run("click _GUIRoot/windows/visitorQuests/items/item4/btnSelect");
 			Assert.True(Shown("_GUIRoot/windows/styleWindow"));
 		}
 
@@ -223,8 +232,14 @@ namespace Kingdom.Tests.Presentation
 			Run("click _GUIRoot/windows/styleWindow/btnBuyDecor");
 			Assert.False(Shown("_GUIRoot/windows/styleWindow"));
 			Assert.True(Shown("_GUIRoot/windows/shopUltimate"));
+			Assert.Equal("64", Text("_GUIRoot/windows/styleWindow/clubSize"));
+			Assert.Equal("2", Text("_GUIRoot/windows/styleWindow/clubSizePoints"));
 			Run("click _GUIRoot/hud/btnStyle", "click _GUIRoot/windows/styleWindow/btnExpand");
 			Assert.False(Shown("_GUIRoot/windows/styleWindow"));
+			Run("click _GUIRoot/hud/btnStyle");
+			Assert.Equal("100", Text("_GUIRoot/windows/styleWindow/clubSize"));
+			Assert.Equal("12", Text("_GUIRoot/windows/styleWindow/clubSizePoints"));
+			Assert.Equal("3", Text("_GUIRoot/windows/styleWindow/styleLevel"));
 		}
 	}
 }

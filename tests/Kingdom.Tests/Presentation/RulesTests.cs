@@ -127,9 +127,10 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal(Loc.Get("idKick"), Text("_GUIRoot/windows/confirmWnd/btnCancel/caption"));
 			Run("click _GUIRoot/windows/confirmWnd/btnCancel");
 			Assert.Equal("Send this visitor away?", Text("_GUIRoot/windows/confirmWnd/message"));
-			Run("click _GUIRoot/windows/confirmWnd/btnConfirm");
-			Assert.False(Shown("_GUIRoot/windows/confirmWnd"));
-			Assert.Equal(PersonState.Leaving, Person("Visitor 4").state);
+			Run("key Escape", "click Club/Visitor 4/OverheadIcon(Clone)", "click _GUIRoot/windows/confirmWnd/btnConfirm");
+			Assert.True(Shown("_GUIRoot/windows/styleWindow"));
+			Run("click _GUIRoot/windows/styleWindow/btnExpand", "click Club/Visitor 4/OverheadIcon(Clone)");
+			Assert.IsType<PersonSportsman>(Person("Visitor 4"));
 		}
 	}
 }

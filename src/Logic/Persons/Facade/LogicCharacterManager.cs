@@ -162,6 +162,12 @@ namespace Logic.Persons.Facade
 				presenter.DestroyCharacterRequest(id);
 		}
 
+		internal void ShowStyleWindow()
+		{
+			if (presenter != null)
+				presenter.ShowStyleWindowRequest();
+		}
+
 		internal void Updated(int id)
 		{
 			if (presenter != null)

@@ -20,12 +20,12 @@ namespace Logic.Persons.Facade
 
 		public bool CanAdd()
 		{
-			return core.persons.persons.Values.Count(p => p is PersonSportsman) < DataTables.instance.club.sportsmenMax;
+			return core.persons.persons.Values.Count(p => p is PersonSportsman) < DataTables.instance.club.sportsmenMax + core.rooms.expansions * DataTables.instance.club.expandSportsmen;
 		}
 
 		public void ShowExpandMemebersLimit()
 		{
-			UnityEngine.Debug.LogFormat("Sportsmen limit {0} reached: expand the club", DataTables.instance.club.sportsmenMax);
+			core.persons.facade?.ShowStyleWindow();
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace Logic.Quests.Style
 
 		public int GetGymSizeStylePoints()
 		{
-			return DataTables.instance.club.sizePoints;
+			return gameCore.rooms.sizePoints;
 		}
 
 		public int GetDecorsCount()

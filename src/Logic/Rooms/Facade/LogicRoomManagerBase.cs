@@ -12,6 +12,11 @@ namespace Logic.Rooms.Facade
 
 		public RoomCapacity roomCapacity { get { return gameCore.rooms.capacity; } }
 
+		public void ExpandRoom(RoomType roomType)
+		{
+			gameCore.rooms.Expand();
+		}
+
 		public string GetRoomNameOfType(RoomType roomType)
 		{
 			return gameCore.rooms.clubName;
