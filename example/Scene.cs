@@ -81,10 +81,20 @@ namespace Example
 			Aliased(Child(slot, "inProgress", false), "task0", "task1", "task2", "taskDone0", "taskDone1", "taskDone2");
 			slot.AddComponent<TrainerClientInfoView>();
 			item.AddComponent<TrainersViewItem>().clientSlotPrefab = slot;
+			// The HUD trainer panel holds four instances of the same slot prefab.
+			var clients = Child(Child(Child(Child(root, "hud", true), "personPanel", false), "trainer", true), "clients", true);
+			for (int i = 0; i < 4; i++)
+			{
+				var clientSlot = UnityEngine.Object.Instantiate(slot, clients.transform, false);
+				clientSlot.name = "TrainerClientSlot_" + i;
+				clientSlot.SetActive(true);
+			}
 
-			var tooltip = Child(root, "tooltip", false);
+			// Awake at load, as a scene wakes its objects, then hidden until a hint shows it.
+			var tooltip = Child(root, "tooltip", true);
 			tooltip.AddComponent<CanvasGroup>();
 			tooltip.AddComponent<TooltipView>();
+			tooltip.SetActive(false);
 
 			var tutorial = Child(root, "tutorial", false);
 			((RectTransform)tutorial.transform).sizeDelta = new Vector2(Screen.width, Screen.height);

@@ -68,7 +68,7 @@ namespace Presentation
 			this.view.OnHide_Callback += OnHide;
 			this.view.OnUpdateContentOnShow_Callback = () => OnTabSwitched(0);
 			this.view.genericView.GetComponent<UnityEngine.UI.Toggle>("delete").onValueChanged.AddListener(SwitchDeleteMode);
-			this.view.genericView.SetButtonCallback("upgrade", () => { int from = logic.capacity; if (logic.Upgrade()) OnStorageUpgraded(from, logic.capacity); });
+			this.view.genericView.SetButtonCallback("upgrade", () => { int from = logic.capacity; if (logic.Upgrade()) { OnStorageUpgraded(from, logic.capacity); UpdateView(); } });
 			if (overheadIcon != null && overheadIcon.icon != null)
 				overheadIcon.icon.GetComponent<SingleActionIcon>().onClick.AddListener(OnOverheadUIClick);
 

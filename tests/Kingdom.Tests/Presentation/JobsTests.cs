@@ -3,6 +3,7 @@ using Data.Person;
 using Logic.Persons;
 using Logic.Trainers.Facade;
 using UnityEngine;
+using View.UI;
 using Xunit;
 using Example;
 
@@ -108,6 +109,7 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal("Level 1", Text(Trainer + "level"));
 			Assert.Equal("0/6", Text(Trainer + "expTxt"));
 			Assert.Equal("Lvl 2", Text(Trainer + "clients/TrainerClientSlot_1/lvlUnlock"));
+			Assert.Equal(new[] { "empty", "lvlUnlock" }, Host.Find(Trainer + "clients/TrainerClientSlot_0").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
 			Run("click " + Trainer + "btnInfo", "click _GUIRoot/windows/trainerInfo/btnClose");
 			Assert.Equal("Mike", Text(Trainer + "name"));
 			Assert.True(Shown(Trainer + "portrait/Portrait"));
@@ -116,7 +118,9 @@ namespace Kingdom.Tests.Presentation
 		[Fact]
 		public void ClickingACharacterSelectsItUnlessAPopUpIsCurrent()
 		{
-			Run("wait 20", "click Club/Visitor 3");
+			Run("wait 20");
+			Assert.False(Shown("_GUIRoot/hud/personPanel"));
+			Run("click Club/Visitor 3");
 			Assert.True(Shown("Club/Visitor 3/SelectionCursor(Clone)"));
 			Assert.Equal("Visitor 3", Text(Visitor + "name"));
 			Assert.True(Shown("_GUIRoot/hud/exerciseSelector/exercises/exercise0"));
@@ -217,7 +221,30 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal("3/20", Text("_GUIRoot/hud/storage/items"));
 			Run("click _GUIRoot/windows/storage/upgrade");
 			Assert.Equal("Storage grew from 20 to 40", Text("_GUIRoot/windows/confirmWnd/message"));
+			Assert.Equal("OK", Text("_GUIRoot/windows/confirmWnd/btnConfirm/caption"));
+			Run("click _GUIRoot/windows/confirmWnd/btnConfirm");
+			Assert.Equal("3/40", Text("_GUIRoot/windows/storage/capacity"));
+			Assert.False(Shown("_GUIRoot/windows/storage/upgrade"));
 			// The open window's person handlers are static: closing it takes them off.
+			Run("key Escape");
+		}
+
+		[Fact]
+		public void TooltipShowsTheHintAfterItsDelayAndRetargets()
+		{
+			var tooltip = Host.Find("_GUIRoot/tooltip");
+			Assert.False(tooltip.activeSelf);
+			tooltip.GetComponent<TooltipView>().delay = 0.3f;
+			Run("click _GUIRoot/hud/storage", "click _GUIRoot/windows/storage/items/item0/icon");
+			Assert.Equal("Protein", Text("_GUIRoot/tooltip/titleText"));
+			Assert.Equal("Builds muscle", Text("_GUIRoot/tooltip/descriptionText"));
+			Run("wait 0.1");
+			Assert.Equal(0f, tooltip.GetComponent<CanvasGroup>().alpha);
+			Run("wait 0.2");
+			Assert.Equal(1f, tooltip.GetComponent<CanvasGroup>().alpha);
+			Run("click _GUIRoot/windows/storage/items/item1/icon");
+			Assert.Equal("Banana", Text("_GUIRoot/tooltip/titleText"));
+			Assert.Equal(1f, tooltip.GetComponent<CanvasGroup>().alpha);
 			Run("key Escape");
 		}
 

@@ -123,8 +123,8 @@ namespace Kingdom.Tests.Presentation
 			Complete("Visitor 4");
 			((PersonVisitor)Person("Visitor 4")).visitorQuest.reward.rewardType = QuestRewardType.BecameSportsmen;
 			Run("click Club/Visitor 4", "click Club/Visitor 4/OverheadIcon(Clone)");
-			Assert.Equal(Loc.Get("idExpand"), Text("_GUIRoot/windows/confirmWnd/btnConfirm/caption"));
-			Assert.Equal(Loc.Get("idKick"), Text("_GUIRoot/windows/confirmWnd/btnCancel/caption"));
+			Assert.Equal("Expand", Text("_GUIRoot/windows/confirmWnd/btnConfirm/caption"));
+			Assert.Equal("Kick", Text("_GUIRoot/windows/confirmWnd/btnCancel/caption"));
 			Run("click _GUIRoot/windows/confirmWnd/btnCancel");
 			Assert.Equal("Send this visitor away?", Text("_GUIRoot/windows/confirmWnd/message"));
 			Run("key Escape", "click Club/Visitor 4/OverheadIcon(Clone)", "click _GUIRoot/windows/confirmWnd/btnConfirm");

@@ -124,25 +124,8 @@ namespace Kingdom.Tests.View
 			return tooltip;
 		}
 
-		[Fact]
-		public void TooltipShowsAboveTargetAfterDelay()
-		{
-			Transform canvas;
-			TooltipView tooltip = MakeTooltip(out canvas);
-			RectTransform target = Rect("target", canvas, new Vector2(100, 50), new Vector2(640, 300));
-
-			tooltip.Show(target);
-			UnityHost.RunFrame(0.1f);
-			Assert.Equal(0f, tooltip.GetComponent<CanvasGroup>().alpha);
-			Assert.Equal(new Vector2(0, 15), ((RectTransform)tooltip.transform).anchoredPosition);
-			Assert.Same(tooltip, TooltipView.instance);
-
-			for (int i = 0; i < 5; i++)
-				UnityHost.RunFrame(0.1f);
-			Assert.Equal(1f, tooltip.GetComponent<CanvasGroup>().alpha);
-		}
-
 		[Theory]
+		[InlineData(640, 300, 0, 15)]
 		[InlineData(20, 300, -530, 15)]
 		[InlineData(1270, 300, 530, 15)]
 		[InlineData(640, 700, 0, 265)]

@@ -7,13 +7,13 @@ namespace View.UI.HUD
 {
 	/// <summary>
 	/// The HUD: each panel is the child of that name, made with its component when missing; the
-	/// skip panel and the exercise selector are made hidden.
+	/// person panel, the skip panel and the exercise selector are made hidden.
 	/// </summary>
 	public class HUDView : UIGenericMonoBehaviour
 	{
 		public Action OnShowTrainers { get; set; }
 		public HUDFeatureEnabler enablerTrainers { get { return Part<HUDFeatureEnabler>("btnTrainers", true); } }
-		public HUDPersonPanel personPanel { get { return Part<HUDPersonPanel>("personPanel", true); } }
+		public HUDPersonPanel personPanel { get { return Part<HUDPersonPanel>("personPanel", false); } }
 		public HUDSportsmanPanel sportsmanPanel { get { return Part<HUDSportsmanPanel>("sportsmanPanel", true); } }
 		public HUDSkipPanel skipPanel { get { return Part<HUDSkipPanel>("skipPanel", false); } }
 		public HUDExerciseSelectorPanel exerciseSelectorPanel { get { return Part<HUDExerciseSelectorPanel>("exerciseSelector", false); } }
