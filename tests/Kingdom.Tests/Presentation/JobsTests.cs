@@ -65,7 +65,9 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal("Visitor 3", Text(Visitor + "name"));
 			Assert.True(Shown("Club/Visitor 3/SelectionCursor(Clone)"));
 			Run("click _GUIRoot/hud/btnTrainers");
-			Assert.True(Shown(Trainers + "item0/clientsHolder/TrainerClientSlot_0/inProgress"));
+			Assert.True(Shown(Trainers + "item0/clientsHolder/TrainerClientSlot_0/inProgress/task2"));
+			Assert.False(Shown(Trainers + "item0/clientsHolder/TrainerClientSlot_0/inProgress/taskDone0"));
+			Assert.True(Shown(Trainers + "item0/btnFull"));
 		}
 
 		[Fact]
@@ -85,6 +87,9 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal("Level 2", Text(Trainer + "level"));
 			Assert.Equal("0/12", Text(Trainer + "expTxt"));
 			Assert.NotEqual(camera, Host.Find("Main Camera").transform.position);
+			((PersonTrainer)Person("Mike")).experience = 12;
+			Run("click Club/Visitor 2", "click Club/Mike", "click " + Trainer + "btnLvlUp");
+			Assert.Equal("Level 3", Text(Trainer + "level"));
 		}
 
 		[Fact]
@@ -93,6 +98,7 @@ namespace Kingdom.Tests.Presentation
 			Hire();
 			Run("click " + Trainer + "btnInfo");
 			Assert.Equal("Bench", Text("_GUIRoot/windows/trainerInfo/bestWorkstation"));
+			Assert.Equal("1", Text("_GUIRoot/windows/trainerInfo/maxClients"));
 			Assert.Equal("Next client slot at level 2", Text("_GUIRoot/windows/trainerInfo/nextUnlockText"));
 			Run("click _GUIRoot/windows/trainerInfo/rename", "type  Jr", "");
 			Assert.Equal("Mike Jr", Text("_GUIRoot/windows/trainerInfo/name"));
@@ -129,6 +135,9 @@ namespace Kingdom.Tests.Presentation
 			Assert.True(Shown("_GUIRoot/windows/confirmWnd"));
 			Assert.NotEqual("Visitor 2", Text(Visitor + "name"));
 			Assert.False(Shown("Club/Visitor 2/SelectionCursor(Clone)"));
+			Run("key Escape", "click Club/Visitor 3", "click _GUIRoot/hud/storage");
+			Assert.False(Shown("Club/Visitor 3/SelectionCursor(Clone)"));
+			Run("key Escape");
 		}
 
 		[Fact]
@@ -153,12 +162,16 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal(PersonState.Leaving, Person("Visitor 2").state);
 
 			Complete("Visitor 3");
+			var quest = ((PersonVisitor)Person("Visitor 3")).visitorQuest;
 			int money = core.profile.money;
 			Run("click Club/Visitor 3");
 			Assert.True(Shown(Visitor + "btnClaim"));
 			Run("click Club/Visitor 3/OverheadIcon(Clone)");
 			Assert.Equal(money + 30, core.profile.money);
 			Assert.Equal(PersonState.Leaving, Person("Visitor 3").state);
+			Assert.DoesNotContain(quest, core.quests.visitorQuests);
+			Run("wait 30");
+			Assert.DoesNotContain(core.persons.persons.Values, p => p.name == "Visitor 2");
 		}
 
 		[Fact]
@@ -166,7 +179,9 @@ namespace Kingdom.Tests.Presentation
 		{
 			Run("wait 20", "click Club 2 3");
 			Assert.False(Shown("Club/MoveDestinationCursor(Clone)"));
-			Run("click Club/Visitor 1", "click Club 2 3");
+			Run("click Club/Visitor 1", "click Club 9 9");
+			Assert.False(Shown("Club/MoveDestinationCursor(Clone)"));
+			Run("click Club 2 3");
 			Assert.Equal(new Vector3(2, 0, 3), Host.Find("Club/MoveDestinationCursor(Clone)").transform.localPosition);
 			Run("wait 10");
 			Assert.Equal(new Vector3(2, 0, 3), Host.Find("Club/Visitor 1").transform.position);
@@ -190,9 +205,12 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal("3/4", Text("_GUIRoot/hud/visitorQuests/count"));
 			Assert.Equal("0/2", Text("_GUIRoot/windows/visitorQuests/items/item1/normal/objectives"));
 			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item4/nextVisitor"));
-			Run("click _GUIRoot/windows/visitorQuests/items/item1/btnSelect");
+			Run("click Club/Equipment(Clone)", "click _GUIRoot/windows/visitorQuests/items/item0/btnSelect", "click _GUIRoot/windows/visitorQuests/items/item1/btnSelect");
 			Assert.Equal("Visitor 2", Text(Visitor + "name"));
 			Assert.True(Shown("_GUIRoot/windows/visitorQuests/items/item1/selected"));
+			Assert.Equal("35 coins, 4 xp", Text("_GUIRoot/windows/visitorQuests/items/item1/normal/rewards"));
+			Assert.False(Shown("_GUIRoot/windows/visitorQuests/items/item0/selected"));
+			Assert.Equal("70 coins, 6 xp", Text("_GUIRoot/windows/visitorQuests/items/item0/normal/rewards"));
 			Run("click _GUIRoot/windows/visitorQuests/items/item4/btnSelect");
 			Assert.True(Shown("_GUIRoot/windows/styleWindow"));
 		}
@@ -206,12 +224,16 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal("30 coins, 4 xp", Text(Visitor + "rewards"));
 			Assert.True(Shown(Visitor + "btnKick"));
 			Assert.False(Shown(Visitor + "btnClaim"));
+			Run("click Club/Equipment(Clone)", "click Club/Visitor 1", "click Club/Visitor 3");
+			Assert.Equal("35 coins, 4 xp", Text(Visitor + "rewards"));
 		}
 
 		[Fact]
 		public void StorageWindowListsItemsAndDeletesOneUnitAClick()
 		{
-			Run("click _GUIRoot/hud/storage");
+			Run("click _GUIRoot/hud/btnTrainers", "click " + Trainers + "item0/hire/btnHire", "click _GUIRoot/hud/storage");
+			Assert.False(Shown("_GUIRoot/windows/storage"));
+			Run("click _GUIRoot/tutorial/modalMsgView/btnClose", "click StorageIcon");
 			Assert.Equal("4/20", Text("_GUIRoot/windows/storage/capacity"));
 			Assert.Equal("x3", Text("_GUIRoot/windows/storage/items/item0/count"));
 			Run("click _GUIRoot/windows/storage/delete", "click _GUIRoot/windows/storage/items/item1/delete");

@@ -265,8 +265,10 @@ namespace Kingdom.Tests.View
 			Func<bool[]> shown = () => new[] { marker.minXMarker.activeSelf, marker.maxXMarker.activeSelf, marker.minYMarker.activeSelf, marker.maxYMarker.activeSelf };
 
 			marker.UpdateSize(new Vector2(2, 4), 1, 0);
+			Assert.Equal(270f, marker.transform.localRotation.eulerAngles.y, 2);
 			marker.UpdateSize(Vector2.zero, 0, 0);
 			Assert.Equal(new Vector3(-1, 0, 0), marker.minXMarker.transform.localPosition);
+			Assert.Equal(new Vector3(0, 0, -2), marker.minYMarker.transform.localPosition);
 			Assert.Equal(new Vector3(0, 0, 2), marker.maxYMarker.transform.localPosition);
 			Assert.Equal(0f, marker.transform.localRotation.eulerAngles.y, 2);
 
