@@ -15,10 +15,8 @@ public class LTDescr
 	internal Action<float> apply, update;
 
 	public int id { get; internal set; }
-	public int uniqueId => id;
 	public LTDescr setOnUpdate(Action<float> onUpdate) { update = onUpdate; return this; }
 	public LTDescr setOnComplete(Action onComplete) { complete = onComplete; return this; }
-	public LTDescr setDelay(float delay) { this.delay = delay; return this; }
 	// loops n: n there-and-back runs; -1 or 0: forever.
 	public LTDescr setLoopPingPong(int loops) { legsLeft = loops <= 0 ? -1 : loops * 2; return this; }
 }
@@ -61,10 +59,8 @@ public static class LeanTween
 		d.apply = k => gameObject.transform.localScale = Vector3.Lerp(start, to, k);
 		return d;
 	}
-	public static LTDescr delayedCall(float delayTime, Action callback) => Add(null, 0, 1, delayTime).setOnComplete(callback);
 
 	public static bool isTweening(int uniqueId) => tweens.Exists(t => t.id == uniqueId && t.live);
-	public static bool isTweening(GameObject gameObject) => tweens.Exists(t => t.target == (object)gameObject && t.live);
 	public static void cancel(int uniqueId) { foreach (LTDescr t in tweens) if (t.id == uniqueId) t.done = true; }
 	public static void cancel(GameObject gameObject) { foreach (LTDescr t in tweens) if (t.target == (object)gameObject) t.done = true; }
 

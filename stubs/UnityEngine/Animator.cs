@@ -24,23 +24,11 @@ namespace UnityEngine
 		}
 
 		public void SetFloat(int id, float value) => floats[id] = value;
-		public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
-		public float GetFloat(int id) => floats.TryGetValue(id, out float v) ? v : 0f;
-		public float GetFloat(string name) => GetFloat(StringToHash(name));
 		public void SetInteger(int id, int value) => ints[id] = value;
-		public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
 		public int GetInteger(int id) => ints.TryGetValue(id, out int v) ? v : 0;
 		public int GetInteger(string name) => GetInteger(StringToHash(name));
-		public void SetBool(int id, bool value) => bools[id] = value;
-		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
-		public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
-		public bool GetBool(string name) => GetBool(StringToHash(name));
 		public void SetTrigger(int id) => triggers.Add(id);
-		public void SetTrigger(string name) => SetTrigger(StringToHash(name));
 		public void ResetTrigger(int id) => triggers.Remove(id);
-		public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-		/// <summary>Stand-in query: whether the trigger is set (nothing consumes triggers here).</summary>
-		public bool GetTrigger(int id) => triggers.Contains(id);
 		public void Rebind() { floats.Clear(); ints.Clear(); bools.Clear(); triggers.Clear(); }
 		public bool IsInTransition(int layerIndex) => false;
 	}

@@ -6,19 +6,13 @@ namespace UnityEngine
 {
 	public class Sprite : Object
 	{
-		public Sprite() { }
 		public Sprite(string name) => this.name = name;
-		public static Sprite Create(string name) => new Sprite(name);
 	}
 
 	public class Texture : Object { }
 	public class Texture2D : Texture { }
 
-	public class Material : Object
-	{
-		public Material() { }
-		public Material(Material source) => name = source.name;
-	}
+	public class Material : Object { }
 
 	public class Mesh : Object { }
 
@@ -29,7 +23,6 @@ namespace UnityEngine
 		internal readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public void Clear() => textures.Clear();
 		public void SetTexture(string name, Texture value) => textures[name] = value;
-		public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
 		internal void CopyTo(MaterialPropertyBlock other)
 		{
 			other.textures.Clear();
@@ -39,7 +32,6 @@ namespace UnityEngine
 
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -56,8 +48,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		public AnimatorOverrideController() { }
-		public AnimatorOverrideController(RuntimeAnimatorController controller) => runtimeAnimatorController = controller;
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public AnimationClip this[string name]
 		{
 			get => clips.TryGetValue(name, out AnimationClip c) ? c : null;

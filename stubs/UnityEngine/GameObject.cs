@@ -25,7 +25,6 @@ namespace UnityEngine
 			UnityHost.objects.Add(this);
 		}
 
-		public GameObject gameObject => this;
 		public Transform transform => transformValue;
 		public int layer { get; set; }
 		public bool activeSelf => activeSelfValue;

@@ -12,8 +12,6 @@ namespace UnityEngine
 		internal bool destroyed, dying;
 
 		public virtual string name { get => objectName; set => objectName = value; }
-		public int GetInstanceID() => instanceId;
-		public override string ToString() => name + " (" + GetType().Name + ")";
 
 		static bool IsNull(Object o) => (object)o == null || o.destroyed;
 		public static bool operator ==(Object a, Object b)
@@ -22,7 +20,6 @@ namespace UnityEngine
 			return an || bn ? an && bn : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => !IsNull(o);
 		public override bool Equals(object o) => o is Object x ? this == x : o == null && destroyed;
 		public override int GetHashCode() => instanceId;
 

@@ -3,21 +3,16 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		Bounds? boundsSet;
 		Material[] materials = new Material[0];
 		readonly MaterialPropertyBlock block = new MaterialPropertyBlock();
-		public bool enabled { get; set; } = true;
-		// A unit box at the transform's position unless bounds were set.
-		public Bounds bounds { get => boundsSet ?? new Bounds(transform.position, Vector3.one); set => boundsSet = value; }
-		public Material[] sharedMaterials { get => (Material[])materials.Clone(); set => materials = value == null ? new Material[0] : (Material[])value.Clone(); }
+		// A unit box at the transform's position.
+		public Bounds bounds { get => new Bounds(transform.position, Vector3.one); }
 		public Material sharedMaterial
 		{
 			get => materials.Length > 0 ? materials[0] : null;
 			set { if (materials.Length == 0) materials = new Material[1]; materials[0] = value; }
 		}
-		public Material material { get => sharedMaterial; set => sharedMaterial = value; }
 		public void SetPropertyBlock(MaterialPropertyBlock properties) { if (properties == null) block.Clear(); else properties.CopyTo(block); }
-		public void GetPropertyBlock(MaterialPropertyBlock dest) => block.CopyTo(dest);
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -31,13 +26,12 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.one);
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; }
+		public Vector3 center { get; }
 		public Vector3 size { get; set; } = Vector3.one;
 		public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
 	}
@@ -47,10 +41,8 @@ namespace UnityEngine
 		int maxParticlesValue = 1000;
 		/// <summary>How many times Play was called, and the maxParticles of the last one (the burst).</summary>
 		public int playCount, lastBurst;
-		public bool isPlaying { get; private set; }
 		public MainModule main => new MainModule(this);
-		public void Play() { playCount++; lastBurst = maxParticlesValue; isPlaying = true; }
-		public void Stop() => isPlaying = false;
+		public void Play() { playCount++; lastBurst = maxParticlesValue; }
 
 		public struct MainModule
 		{

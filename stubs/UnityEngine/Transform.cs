@@ -39,15 +39,12 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
 		}
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
-		public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d); }
 
-		public Transform parent { get => parentValue; set => SetParent(value, true); }
+		public Transform parent { get => parentValue; }
 		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
 		public void SetAsLastSibling() { if (parentValue != null) { parentValue.children.Remove(this); parentValue.children.Add(this); } }
 		bool IsChildOf(Transform t) { for (Transform p = this; p != null; p = p.parentValue) if (p == t) return true; return false; }
 
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if ((object)p != null && p.destroyed) p = null;

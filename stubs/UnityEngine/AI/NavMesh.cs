@@ -13,12 +13,10 @@ namespace UnityEngine.AI
 		public bool updateRotation { get; set; } = true;
 		public bool isStopped { get; set; }
 		public bool pathPending => false;
-		public bool isOnNavMesh => isActiveAndEnabled;
 		public bool hasPath => hasDestination && isActiveAndEnabled;
 		public Vector3 velocity { get; set; }
-		public Vector3 destination { get => hasDestination ? target : transform.position; set => SetDestination(value); }
+		public Vector3 destination { get => hasDestination ? target : transform.position; }
 		public Vector3 steeringTarget => destination;
-		public float remainingDistance => hasDestination ? Vector3.Distance(transform.position, target) : 0f;
 
 		public bool SetDestination(Vector3 target)
 		{
@@ -28,7 +26,6 @@ namespace UnityEngine.AI
 			return true;
 		}
 		public void ResetPath() { hasDestination = false; velocity = Vector3.zero; }
-		public bool Warp(Vector3 newPosition) { ResetPath(); transform.position = newPosition; return true; }
 		internal override void EnabledChanged(bool value) { if (!value) ResetPath(); }
 
 		// Run by the stand-in's frame loop in the Update phase: straight to the destination at speed.
@@ -46,16 +43,11 @@ namespace UnityEngine.AI
 		}
 	}
 
-	public class NavMeshObstacle : Behaviour
-	{
-		public bool carving { get; set; }
-	}
+	public class NavMeshObstacle : Behaviour { }
 
 	public struct NavMeshHit
 	{
 		public Vector3 position { get; set; }
-		public bool hit { get; set; }
-		public float distance { get; set; }
 	}
 
 	public static class NavMesh
@@ -64,7 +56,7 @@ namespace UnityEngine.AI
 		// There is no mesh: every point is on it.
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition, hit = true };
+			hit = new NavMeshHit { position = sourcePosition };
 			return true;
 		}
 	}

@@ -8,10 +8,7 @@ namespace UnityEngine.EventSystems
 		void OnPointerClick(PointerEventData eventData);
 	}
 
-	public class EventSystem : MonoBehaviour
-	{
-		public static EventSystem current { get; set; }
-	}
+	public class EventSystem : MonoBehaviour { }
 
 	public class BaseEventData
 	{
@@ -20,12 +17,8 @@ namespace UnityEngine.EventSystems
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
 		public PointerEventData() : base(null) { }
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public RaycastResult pointerPressRaycast { get; set; }
-		public Vector2 position { get; set; }
-		public InputButton button { get; set; }
 	}
 
 	public struct RaycastResult
