@@ -57,7 +57,6 @@ namespace Data
 
 		public class StorageData
 		{
-			public int capacity { get; set; }
 			public int[] upgrades { get; set; }
 			public int unlockLevel { get; set; }
 			public StorageItemRow[] items { get; set; }

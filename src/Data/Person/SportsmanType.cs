@@ -2,6 +2,5 @@ namespace Data.Person
 {
 	public enum SportsmanType
 	{
-		Novice
 	}
 }

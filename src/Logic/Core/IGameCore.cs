@@ -3,7 +3,6 @@ using Logic.Persons.Facade;
 using Logic.PlayerProfile;
 using Logic.Quests;
 using Logic.Rooms;
-using Logic.Statistics;
 
 namespace Logic.Core
 {
@@ -16,6 +15,5 @@ namespace Logic.Core
 		RoomsLogic rooms { get; }
 		LogicStorage storage { get; }
 		SportsmenLogic sportsmen { get; }
-		StatisticsLogic statistics { get; }
 	}
 }

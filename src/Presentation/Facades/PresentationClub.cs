@@ -91,9 +91,6 @@ namespace Presentation.Facades
 		}
 
 		/// <summary>
-		/// A click selects the equipment, a second click on it deselects it.
-		/// </summary>
-		/// <summary>
 		/// A click on equipment in use (or on its user, whose clicks it receives) selects the user.
 		/// </summary>
 		private void OnEquipmentClick(Equipment item)

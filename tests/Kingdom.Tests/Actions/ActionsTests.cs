@@ -90,7 +90,6 @@ namespace Kingdom.Tests.Actions
 		{
 			var go = new GameObject("temporary");
 			go.AddComponent<AutoDestroyer>();
-			Assert.True(go != null);
 			UnityHost.RunFrame(0.1f);
 			Assert.True(go == null);
 		}

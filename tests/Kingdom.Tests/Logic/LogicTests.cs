@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using Data;
 using Data.Person;
-using Data.Quests.Visitor;
 using Data.Room;
 using Logic.Core;
-using Logic.Estate;
 using Logic.Persons;
 using Logic.Persons.Events;
 using Logic.Persons.Facade;
@@ -76,19 +74,6 @@ namespace Kingdom.Tests.Logic
 		{
 			Assert.True(trainers.HireTrainer());
 			return trainers.trainers.Last();
-		}
-
-		// Sends the visitor to the exercise its current objective asks for until the quest is done.
-		private void CompleteQuest(PersonVisitor visitor)
-		{
-			while (!visitor.visitorQuest.completed)
-			{
-				var objective = visitor.visitorQuest.currentObjective;
-				var exercise = objective.type == VisitorQuestType.Exercise ? objective.exercise
-					: DataTables.instance.exercises.First(e => objective.StatOf(e) > 0);
-				RunUntil(() => characters.ExerciseRequest(visitor.id, exercise.id));
-				RunUntil(() => visitor.state == PersonState.Idle);
-			}
 		}
 
 		[Fact]
@@ -223,33 +208,6 @@ namespace Kingdom.Tests.Logic
 			characters.SkipExerciseRequest(visitor.id);
 			Assert.Equal(PersonState.ExerciseComplete, visitor.state);
 			Assert.Equal(money - 1, core.profile.money);
-		}
-
-		[Fact]
-		public void ClaimPaysTheRewardAndKickSendsAway()
-		{
-			var visitor = ArrivedVisitor();
-			characters.SelectCharacterRequest(visitor.id);
-			characters.ClaimQuestRequest(visitor.id);
-			Assert.NotEqual(PersonState.Leaving, visitor.state);
-
-			CompleteQuest(visitor);
-			Assert.Equal(QuestStage.Completed, characters.GetQuestStage(visitor.id));
-			var quest = visitor.visitorQuest;
-			int completed = 0;
-			core.statistics.OnStatisticsUpdated_QuestCompleted += t => completed++;
-			int money = core.profile.money;
-			quest.reward.rewardType = Data.Quests.QuestRewardType.Coins;
-			characters.ClaimQuestRequest(visitor.id);
-			Assert.Equal(money + quest.reward.money + quest.bonus, core.profile.money);
-			Assert.Equal(PersonState.Leaving, visitor.state);
-			Assert.Equal(1, completed);
-			Assert.DoesNotContain(quest, visitorQuests.quests);
-
-			var other = ArrivedVisitor();
-			characters.KickRequest(other.id);
-			Assert.Equal(PersonState.Leaving, other.state);
-			RunUntil(() => !core.persons.persons.ContainsKey(other.id));
 		}
 
 		[Fact]

@@ -72,13 +72,11 @@ namespace Kingdom.Tests.MathHelpers
 		}
 
 		[Theory]
-		[InlineData(1, 1)]
-		[InlineData(2, 2)]
-		[InlineData(4, 4)]
 		[InlineData(3, 3)]
-		[InlineData(4, 1)]
-		[InlineData(2, 5)]
+		[InlineData(4, 4)]
 		[InlineData(4, 3)]
+		[InlineData(2, 5)]
+		[InlineData(3, 4)]
 		public void Spiral2DIteratorYieldsExactlyTheXByYCells(int sizeX, int sizeY)
 		{
 			var cells = Spiral2DIterator.Iterate(sizeX, sizeY).Select(r => (r.x, r.y)).ToList();

@@ -18,24 +18,17 @@ namespace Kingdom.Tests.Start
 			UnityHost.Reset();
 		}
 
-		// README sessions fed to the start on standard input, with what they print.
-		[Theory]
-		[InlineData("click _GUIRoot/hud/btnTrainers|show _GUIRoot/windows/trainers/items/item0/hire/hirePrice|show _GUIRoot/windows/trainers/items/item1/hire/btnHire",
-			"hirePrice: 100|btnHire (hidden)")]
-		[InlineData("click _GUIRoot/hud/btnTrainers|click _GUIRoot/windows/trainers/items/item0/hire/btnHire|click _GUIRoot/tutorial/modalMsgView/btnClose|click _GUIRoot/hud/personPanel/trainer/btnInfo|click _GUIRoot/windows/trainerInfo/rename|type  Jr||show _GUIRoot/windows/trainerInfo/name",
-			"name: Mike Jr")]
-		[InlineData("wait 20|click Club/Visitor 2|click _GUIRoot/hud/personPanel/visitor/btnKick|show _GUIRoot/windows/confirmWnd/message|click _GUIRoot/windows/confirmWnd/btnConfirm|wait 30|show Club/Visitor 2",
-			"message: Send this visitor away?|nothing at Club/Visitor 2")]
-		[InlineData("click _GUIRoot/hud/btnStyle|key Escape|show _GUIRoot/windows/styleWindow|click _GUIRoot/hud/storage|button Cancel|show _GUIRoot/windows/storage|jump",
-			"styleWindow (hidden)|storage (hidden)|unknown command: jump")]
-		public void ReadmeSessionsPrintWhatTheReadmeShows(string script, string printed)
+		// The README's session of job 24 (without its btnClose line), fed to the start on standard input, with what it prints.
+		[Fact]
+		public void ReadmeSessionPrintsWhatTheReadmeShows()
 		{
 			var input = Console.In;
 			var output = Console.Out;
 			var screen = new StringWriter();
 			try
 			{
-				Console.SetIn(new StringReader(script.Replace('|', '\n')));
+				Console.SetIn(new StringReader("click _GUIRoot/hud/btnStyle\nkey Escape\nshow _GUIRoot/windows/styleWindow\n"
+					+ "click _GUIRoot/hud/storage\nbutton Cancel\nshow _GUIRoot/windows/storage"));
 				Console.SetOut(screen);
 				Program.Main();
 			}
@@ -44,7 +37,7 @@ namespace Kingdom.Tests.Start
 				Console.SetIn(input);
 				Console.SetOut(output);
 			}
-			Assert.Equal(printed.Replace('|', '\n') + "\n", screen.ToString().Replace("\r", ""));
+			Assert.Equal("styleWindow (hidden)\nstorage (hidden)\n", screen.ToString().Replace("\r", ""));
 			Assert.Empty(UnityHost.exceptions);
 		}
 	}

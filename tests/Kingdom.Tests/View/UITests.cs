@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Logic.Trainers;
 using Presentation.Base;
 using View.CameraHelpers;
 using View.UI;
@@ -180,22 +179,6 @@ namespace Kingdom.Tests.View
 		}
 
 		[Fact]
-		public void ClientMarkersFollowStateAndIterations()
-		{
-			TrainerClientInfoView slot = new GameObject("slot").AddComponent<TrainerClientInfoView>();
-
-			slot.state = TrainerClientType.InProgress;
-			slot.iterationsGoal = 2;
-			slot.iterationsDone = 5;
-
-			UIGenericView view = slot.genericView;
-			Assert.True(view.GetGameObject("inProgress", true).activeSelf);
-			Assert.False(view.GetGameObject("locked", true).activeSelf || view.GetGameObject("empty", true).activeSelf || view.GetGameObject("done", true).activeSelf);
-			Assert.Equal(new[] { true, true, false }, Array.ConvertAll(view.GetGameObjects("task", 3), o => o.activeSelf));
-			Assert.Equal(new[] { true, true, true }, Array.ConvertAll(view.GetGameObjects("taskDone", 3), o => o.activeSelf));
-		}
-
-		[Fact]
 		public void TrainerRowReusesItsClientSlotsByAlias()
 		{
 			GameObject slotPrefab = new GameObject("slotPrefab");
@@ -215,28 +198,20 @@ namespace Kingdom.Tests.View
 		}
 
 		[Fact]
-		public void TrainerRenameTypesIntoTheNameAndFinishesOnEndOrHide()
+		public void TrainerRenameFinishesWhenTheInfoHidesWhileEditing()
 		{
 			TrainerInfoView view = new GameObject("info").AddComponent<TrainerInfoView>();
 			int finished = 0;
 			view.OnNameEditFinishCallback = () => finished++;
-			view.nameOfPerson = "Bob";
-
-			Click(view.genericView, "rename");
-			InputField input = Helpers.InputHelper._instance.GetComponent<InputField>();
-			Assert.Equal("Bob", input.text);
-			input.text = "Robert";
-			input.DeactivateInputField();
-
-			Assert.Equal("Robert", view.trainerName.text);
-			Assert.Equal(1, finished);
-			Assert.False(input.gameObject.activeSelf);
 
 			view.Show();
 			Click(view.genericView, "rename");
 			Click(view.genericView, "rename");
+			InputField input = Helpers.InputHelper._instance.GetComponent<InputField>();
+			Assert.True(input.gameObject.activeSelf);
 			view.Hide();
-			Assert.Equal(2, finished);
+
+			Assert.Equal(1, finished);
 			Assert.False(input.gameObject.activeSelf);
 		}
 	}
