@@ -289,6 +289,8 @@ namespace Kingdom.Tests.Presentation
 			Assert.Equal("100", Text("_GUIRoot/windows/styleWindow/clubSize"));
 			Assert.Equal("12", Text("_GUIRoot/windows/styleWindow/clubSizePoints"));
 			Assert.Equal("3", Text("_GUIRoot/windows/styleWindow/styleLevel"));
+			Run("key Escape", "click Club/Visitor 1", "click Club 9 9");
+			Assert.True(Shown("Club/MoveDestinationCursor(Clone)"));
 		}
 	}
 }
