@@ -84,11 +84,7 @@ namespace Example
 			// The HUD trainer panel holds four instances of the same slot prefab.
 			var clients = Child(Child(Child(Child(root, "hud", true), "personPanel", false), "trainer", true), "clients", true);
 			for (int i = 0; i < 4; i++)
-			{
-				var clientSlot = UnityEngine.Object.Instantiate(slot, clients.transform, false);
-				clientSlot.name = "TrainerClientSlot_" + i;
-				clientSlot.SetActive(true);
-			}
+				View.UI.Base.UIBaseView.InstantiatePrefab(slot, clients.transform, "TrainerClientSlot_" + i, 1f);
 
 			// Awake at load, as a scene wakes its objects, then hidden until a hint shows it.
 			var tooltip = Child(root, "tooltip", true);

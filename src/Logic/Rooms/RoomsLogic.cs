@@ -18,6 +18,7 @@ namespace Logic.Rooms
 		public RoomCapacity capacity { get; private set; }
 		public int expansions { get; private set; }
 		public int sizePoints { get { return DataTables.instance.club.sizePoints + expansions * DataTables.instance.club.expandSizePoints; } }
+		public int sportsmenMax { get { return DataTables.instance.club.sportsmenMax + expansions * DataTables.instance.club.expandSportsmen; } }
 
 		public RoomsLogic()
 		{

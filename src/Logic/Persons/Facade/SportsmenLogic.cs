@@ -1,5 +1,4 @@
 using System.Linq;
-using Data;
 using Logic.Core;
 
 namespace Logic.Persons.Facade
@@ -20,7 +19,7 @@ namespace Logic.Persons.Facade
 
 		public bool CanAdd()
 		{
-			return core.persons.persons.Values.Count(p => p is PersonSportsman) < DataTables.instance.club.sportsmenMax + core.rooms.expansions * DataTables.instance.club.expandSportsmen;
+			return core.persons.persons.Values.Count(p => p is PersonSportsman) < core.rooms.sportsmenMax;
 		}
 
 		public void ShowExpandMemebersLimit()
