@@ -933,6 +933,7 @@ namespace Presentation.Facades
 		private void OnCharacterDeselected_HUDUpdate(IPersonInfo personInfo)
 		{
 			int id = personInfo.id;
+			gui.hud.personPanel.OnCharacterDeselected();
 
             DelayedInvoke(()=>
             {

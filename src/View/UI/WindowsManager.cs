@@ -7,7 +7,7 @@ namespace View.UI
 {
 	/// <summary>
 	/// The stack of shown windows below it; the last shown is current. Every window but the quest
-	/// list is modal and hides the overhead UI.
+	/// list and the trainer info is modal and hides the overhead UI.
 	/// </summary>
 	public class WindowsManager : MonoBehaviour
 	{
@@ -46,7 +46,7 @@ namespace View.UI
 			shown.Add(view);
 			if (OnWindowOpenedEvent != null)
 				OnWindowOpenedEvent(TypeOf(view), view);
-			bool modal = !(view is VisitorQuestsView);
+			bool modal = !(view is VisitorQuestsView || view is TrainerInfoView);
 			if (OnWindowOpened_Callback != null)
 				OnWindowOpened_Callback(modal, modal);
 		}

@@ -134,9 +134,15 @@ namespace Kingdom.Tests.Presentation
 			Run("click " + Visitor + "btnKick", "click Club/Visitor 2");
 			Assert.True(Shown("_GUIRoot/windows/confirmWnd"));
 			Assert.NotEqual("Visitor 2", Text(Visitor + "name"));
+			Assert.False(Shown("_GUIRoot/hud/personPanel"));
 			Assert.False(Shown("Club/Visitor 2/SelectionCursor(Clone)"));
 			Run("key Escape", "click Club/Visitor 3", "click _GUIRoot/hud/storage");
 			Assert.False(Shown("Club/Visitor 3/SelectionCursor(Clone)"));
+			Run("key Escape");
+
+			Hire();
+			Run("click Club/Mike", "click " + Trainer + "btnInfo");
+			Assert.True(Shown(Trainer + "name"));
 			Run("key Escape");
 		}
 
