@@ -183,8 +183,9 @@ namespace Presentation
 		}
 		
 		/// <summary>
-		/// tmpItems keeps the order the window opened with. Items whose count reached zero are
-		/// removed one per pass until the snapshot is as long as the current list.
+		/// tmpItems keeps the order the window opened with; items new since then join its end.
+		/// Items whose count reached zero are removed one per pass until the snapshot is as long
+		/// as the current list.
 		/// </summary>
 		private void UpdateView()
 		{
@@ -195,6 +196,7 @@ namespace Presentation
 			}
 			else
 			{
+				tmpItems.AddRange(filteredList.Where(i => !tmpItems.Exists(t => t.id == i.id)).ToList());
 				while (tmpItems.Count != filteredList.Count)
 				{
 					foreach (var item in tmpItems)

@@ -67,6 +67,7 @@ namespace Presentation.Facades
 		protected JuicerOrderIcon.Holder juicerOrderIcon = new JuicerOrderIcon.Holder();
 
 		private readonly List<ICharacterActor> readyToSkipActors = new List<ICharacterActor>(32);
+		private UnityEngine.Events.UnityAction createSportsman;
 
 		protected void Awake()
 		{
@@ -127,7 +128,8 @@ namespace Presentation.Facades
 			gui.windows.OnWindowOpened_Callback += OnWindowOpened;
 
 			// The debug button creates a sportsman through the logic layer.
-			gui.dbgView.btnAddSportsman.onClick.AddListener(logic.sportsmen.Debug_CreateSportsman);
+			createSportsman = logic.sportsmen.Debug_CreateSportsman;
+			gui.dbgView.btnAddSportsman.onClick.AddListener(createSportsman);
 		}
 
 		protected void OnDestroy()
@@ -149,6 +151,8 @@ namespace Presentation.Facades
 			{
 				clubInteractionProvider.onFloorPointerClick -= OnFloorPointerClick;
 			}
+			gui.windows.OnWindowOpened_Callback -= OnWindowOpened;
+			gui.dbgView.btnAddSportsman.onClick.RemoveListener(createSportsman);
 		}
 
 		public override GameObject GetCursorObject(CharacterCursorType type)

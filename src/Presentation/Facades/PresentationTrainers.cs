@@ -371,31 +371,37 @@ namespace Presentation.Facades
 
         /// <summary>
         /// Replaces any overhead icon on the trainer's actor with a level-up icon whose click
-        /// levels the trainer up.
+        /// levels the trainer up. A trainer with no actor gets no icon.
         /// </summary>
         public void SetOverheadUILevelUp(PersonTrainer trainer)
         {
             var actor = characterInteractionProvider.GetCharacterActor(trainer.id);
-            var holder = new OverheadIconInstanceHolder<SingleActionIcon>(characterOverheadTrainerLevelUpPrefab);
-            holder.instance.onClick.AddListener(trainer.LevelUp);
+            if (actor != null)
+            {
+                var holder = new OverheadIconInstanceHolder<SingleActionIcon>(characterOverheadTrainerLevelUpPrefab);
+                holder.instance.onClick.AddListener(trainer.LevelUp);
 
-            actor.RemoveOverheadUIIcon();
-            actor.SetOverheadUIIcon(holder, forceAppear: true);
+                actor.RemoveOverheadUIIcon();
+                actor.SetOverheadUIIcon(holder, forceAppear: true);
+            }
 
             trainer.needToUpdateOverheadUI = true;
         }
 
         /// <summary>
-        /// Replaces the actor's overhead icon with the XP icon. The particle burst is deferred
-        /// through DelayedInvoke.
+        /// Replaces the actor's overhead icon with the XP icon, if the trainer has an actor. The
+        /// particle burst is deferred through DelayedInvoke.
         /// </summary>
         public void SetOverheadUIXP(PersonTrainer trainer, int xp)
         {
             var actor = characterInteractionProvider.GetCharacterActor(trainer.id);
-            var holder = new OverheadIconInstanceHolder<SingleActionIcon>(characterOverheadTrainerXPPrefab);
+            if (actor != null)
+            {
+                var holder = new OverheadIconInstanceHolder<SingleActionIcon>(characterOverheadTrainerXPPrefab);
 
-            actor.RemoveOverheadUIIcon();
-            actor.SetOverheadUIIcon(holder, forceAppear: true);
+                actor.RemoveOverheadUIIcon();
+                actor.SetOverheadUIIcon(holder, forceAppear: true);
+            }
 
             logic.DelayedInvoke(()=> 
                 TrainerParticlesXP.instance.Play(xp));

@@ -34,7 +34,8 @@ namespace View.Actions
 
 		/// <summary>
 		/// Held, down and up are checked independently, so one frame can fire both down and held.
-		/// Each event fires at most once per frame, however many listed buttons match.
+		/// Each event fires at most once per frame, however many listed buttons match. Null or
+		/// empty names are skipped.
 		/// </summary>
 		private void Update()
 		{	
@@ -44,7 +45,7 @@ namespace View.Actions
 				{
 					for (int buttonIndex = 0; buttonIndex < buttonNames.Length; ++buttonIndex)
 					{
-						if (Input.GetButton(buttonNames[buttonIndex]))
+						if (!string.IsNullOrEmpty(buttonNames[buttonIndex]) && Input.GetButton(buttonNames[buttonIndex]))
 						{
 							onButtonHeld.Invoke();
 							break;
@@ -56,7 +57,7 @@ namespace View.Actions
 				{
 					for (int buttonIndex = 0; buttonIndex < buttonNames.Length; ++buttonIndex)
 					{
-						if (Input.GetButtonDown(buttonNames[buttonIndex]))
+						if (!string.IsNullOrEmpty(buttonNames[buttonIndex]) && Input.GetButtonDown(buttonNames[buttonIndex]))
 						{
 							onButtonDown.Invoke();
 							break;
@@ -68,7 +69,7 @@ namespace View.Actions
 				{
 					for (int buttonIndex = 0; buttonIndex < buttonNames.Length; ++buttonIndex)
 					{
-						if (Input.GetButtonUp(buttonNames[buttonIndex]))
+						if (!string.IsNullOrEmpty(buttonNames[buttonIndex]) && Input.GetButtonUp(buttonNames[buttonIndex]))
 						{
 							onButtonUp.Invoke();
 							break;

@@ -586,12 +586,14 @@ namespace View.Actors
 				if ((flags & Logic.Persons.ExerciseFlags.EndsInOffline) == 0) {
 					if (navMeshAgent != null) {
 						// The agent is switched off before the character is moved directly.
-						// EndEquipmentExerciseJob switches it back on.
+						// EndEquipmentExerciseJob switches it back on, as does a missing equipment.
 						navMeshAgent.enabled = false;
 					}
 					IEquipmentActor equipmentActor = equipmentInteractionProvider.GetEquipmentActor(equipmentId);
-					if (equipmentActor == null)
+					if (equipmentActor == null) {
+						if (navMeshAgent != null) navMeshAgent.enabled = true;
 						yield break;
+					}
 
 					// Uses the approaching point the equipment last gave out, if it has one.
 					// Otherwise it picks the closest one for this tier and area mask.
@@ -615,8 +617,10 @@ namespace View.Actors
 					// The equipment is looked up again after the yield because it may have gone
 					// away in the meantime. The reference is dropped before each yield.
 					equipmentActor = equipmentInteractionProvider.GetEquipmentActor(equipmentId);
-					if (equipmentActor == null)
+					if (equipmentActor == null) {
+						if (navMeshAgent != null) navMeshAgent.enabled = true;
 						yield break;
+					}
 
 					NavigationPoint useStartPoint = equipmentActor.StartUsingEquipment(this.transform,
 							exerciseTier);
@@ -659,7 +663,8 @@ namespace View.Actors
 		{
 			var equipmentActor = equipmentInteractionProvider.GetEquipmentActor(equipmentId);
 
-			if (equipmentActor != null && runningExercise) {
+			// With the equipment gone, the character leaves from where it is.
+			if (runningExercise) {
 				// Revert changes to shadow and nav mesh obstacle.
 				if (shadowRenderer != null) {
 					shadowRenderer.gameObject.SetActive(true);
@@ -670,7 +675,7 @@ namespace View.Actors
 				eventRedirectionTarget = null;
 
 				// Interpolate to imagined end point
-				NavigationPoint leavingPoint = equipmentActor.GetLeavingPoint(this.transform.position, navigationAreaMask);
+				NavigationPoint leavingPoint = (equipmentActor != null) ? equipmentActor.GetLeavingPoint(this.transform.position, navigationAreaMask) : new NavigationPoint(transform.position, transform.rotation);
 
 				// Without EndsInOffline the character goes back into normal navigation. It goes
 				// idle, releases the equipment and then walks out via interpolation to the leaving
@@ -679,7 +684,7 @@ namespace View.Actors
 					// Exercise doesn't end in offline -> we're joining into the physical simulation.
 					SetIdle();
 
-					equipmentActor.StopUsingEquipment();
+					if (equipmentActor != null) equipmentActor.StopUsingEquipment();
 
 					yield return leavingPoint.InterpolateTo(this.gameObject);
 

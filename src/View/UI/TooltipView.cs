@@ -108,9 +108,9 @@ namespace View.UI
         /// </summary>
         Rect RectTransformToScreenSpace(RectTransform rectTransform)
         {
-            // center + min is the lower-left corner only when the rect's center sits at the local
-            // origin. The size is twice the distance from that corner to the center.
-            Vector3 v1 = rectTransform.TransformPoint(rectTransform.rect.center + rectTransform.rect.min);
+            // rect.min is the lower-left corner, whatever the pivot. The size is twice the distance
+            // from that corner to the center.
+            Vector3 v1 = rectTransform.TransformPoint(rectTransform.rect.min);
             Vector3 v2 = rectTransform.TransformPoint(rectTransform.rect.center);
             Vector2 v3 = RectTransformUtility.WorldToScreenPoint(guiCamera, v1);
             Vector2 v4 = RectTransformUtility.WorldToScreenPoint(guiCamera, v2);

@@ -26,8 +26,9 @@ namespace View.UI
             private Func<Vector2> rectSizeGetter;
             private Func<Vector2> rectScreenCenterGetter;
 
-            private Vector2 centerBuffer;
-            private Vector2 sizeBuffer;
+            // NaN equals no value, so the first WasUpdated always reports a change.
+            private Vector2 centerBuffer = new Vector2(float.NaN, float.NaN);
+            private Vector2 sizeBuffer = new Vector2(float.NaN, float.NaN);
 
             private TutorialShadowTargeter()
             {

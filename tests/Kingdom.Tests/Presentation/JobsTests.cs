@@ -2,6 +2,7 @@ using System.Linq;
 using Data.Person;
 using Logic.Persons;
 using Logic.Trainers.Facade;
+using Presentation.Facades;
 using UnityEngine;
 using View.UI;
 using Xunit;
@@ -90,6 +91,16 @@ namespace Kingdom.Tests.Presentation
 			((PersonTrainer)Person("Mike")).experience = 12;
 			Run("click Club/Visitor 2", "click Club/Mike", "click " + Trainer + "btnLvlUp");
 			Assert.Equal("Level 3", Text(Trainer + "level"));
+
+			var mike = (PersonTrainer)Person("Mike");
+			Game<PresentationCharacterManagerGame>().DestroyCharacterRequest(mike.id);
+			int played = particles.playCount;
+			Game<LogicTrainers>().OnXpUpdate(mike, 1);
+			Run("wait 0.1");
+			Assert.Equal(played + 1, particles.playCount);
+			mike.experience = 100;
+			Game<LogicTrainers>().OnXpUpdate(mike, 1);
+			Assert.True(mike.needToUpdateOverheadUI);
 		}
 
 		[Fact]
@@ -253,6 +264,10 @@ namespace Kingdom.Tests.Presentation
 			Run("click _GUIRoot/windows/confirmWnd/btnConfirm");
 			Assert.Equal("3/40", Text("_GUIRoot/windows/storage/capacity"));
 			Assert.False(Shown("_GUIRoot/windows/storage/upgrade"));
+			core.storage.AddResource(2, 1);
+			core.sportsmen.Debug_CreateSportsman();
+			Assert.Equal("x1", Text("_GUIRoot/windows/storage/items/item1/count"));
+			Assert.True(Shown("_GUIRoot/windows/storage/items/item1"));
 			// The open window's person handlers are static: closing it takes them off.
 			Run("key Escape");
 		}

@@ -58,6 +58,15 @@ namespace Kingdom.Tests.View
 			public GameObject GetCursorObject(CharacterCursorType type) { return null; }
 		}
 
+		class Equipment : global::Presentation.Providers.IEquipmentInteractionProvider
+		{
+			public IEquipmentActor actor;
+			public int selectedEquipmentId { get { return -1; } }
+			public event Action<int, Data.Estate.Info.IEquipmentInfo> onEquipmentSelected { add { } remove { } }
+			public event Action<int> onEquipmentDeselected { add { } remove { } }
+			public IEquipmentActor GetEquipmentActor(int id) { return actor; }
+		}
+
 		class Settings : IMovementSettingsInfo
 		{
 			public MovementMode mode { get { return MovementMode.Walking; } }
@@ -86,6 +95,7 @@ namespace Kingdom.Tests.View
 			GameObject go = new GameObject("actor");
 			go.AddComponent<NavMeshAgent>();
 			go.AddComponent<NavigationController>();
+			go.AddComponent<Animator>();
 			ICharacterActor actor = go.AddComponent<CharacterActorGame>();
 			go.transform.SetParent(room.transform, false);
 			actor.Init(provider, 7, new Person { state = PersonState.Idle }, roomView.roomConductor, DisplayMode.Normal, SetupData(),
@@ -141,6 +151,21 @@ namespace Kingdom.Tests.View
 			Assert.Empty(results);
 			UnityHost.RunFrame(1.5f);
 			Assert.Equal(new[] { MovementResult.Stuck }, results);
+
+			// An exercise whose equipment is missing, or goes away while it runs, leaves the actor free to move.
+			var provider = new Provider { target = new Vector3(2, 0, 0) };
+			ICharacterActor exercising = MakeActor(provider, 10);
+			var equipment = new Equipment();
+			exercising.QueueEquipmentExercise(1, equipment, 1, 0, ExerciseInitiator.Player, TimeSpan.Zero, 0, 1f);
+			Assert.Equal(new[] { MovementResult.Complete }, Move(exercising, 5));
+			equipment.actor = new GameObject("equipment").AddComponent<EquipmentActor>();
+			exercising.QueueEquipmentExercise(1, equipment, 1, 0, ExerciseInitiator.Player, TimeSpan.Zero, 0, 1f);
+			UnityHost.RunFrame(0.1f);
+			equipment.actor = null;
+			exercising.QueueEquipmentExerciseEnd(1, equipment, 0);
+			provider.target = new Vector3(0, 0, 3);
+			Assert.Equal(new[] { MovementResult.Complete }, Move(exercising, 5));
+			Assert.Equal(new Vector3(0, 0, 3), exercising.position);
 		}
 
 		[Fact]
@@ -236,6 +261,17 @@ namespace Kingdom.Tests.View
 			appearance.bodyParts[1].meshIdx = 0;
 			body.Customize(rcsd, appearance);
 			Assert.Equal(new[] { "0_0_1", "1_0_1", "2_0_1" }, Active(go));
+
+			// A head mesh index out of range leaves the head without variations; the other parts still switch.
+			CharacterBodyController other = new GameObject("other").AddComponent<CharacterBodyController>();
+			other.transform.position = new Vector3(3, 0, 4);
+			appearance.bodyParts[0].meshIdx = 5;
+			other.Customize(rcsd, appearance);
+			appearance.bodyType = PersonAppearance.BodyType.Female;
+			other.Customize(rcsd, appearance);
+			Assert.Equal(new[] { "1_1_0", "2_1_1" }, Active(other.gameObject));
+			Assert.Equal(Vector3.zero, other.GetBodyPartBounds(PersonAppearance.BodyPart.PartType.Torso).center);
+			Assert.Equal(new Bounds(), other.GetBodyPartBounds(PersonAppearance.BodyPart.PartType.Head));
 		}
 
 		static GameObject Part(string name)

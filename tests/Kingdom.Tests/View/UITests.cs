@@ -109,6 +109,11 @@ namespace Kingdom.Tests.View
 
 			view.HideRect();
 			Assert.False(view.genericView.GetGameObject("rectRoot", true).activeSelf);
+
+			// Blocking as the first rectangle still lays the strips out.
+			view = MakeTutorial();
+			view.ShowBlockRect(true);
+			AssertPart(view, "right", 0, 0, 1000, 2000);
 		}
 
 		TooltipView MakeTooltip(out Transform canvas)

@@ -113,8 +113,9 @@ namespace Logic.Trainers.Facade
 			if (DebugHacks.disableTrainers)
 				return;
 
-			// A negative id means nothing is selected; a selected non-visitor also yields null.
-			if (personManager.selectedCharacterId >= 0)
+			// The key check covers a selection id that is negative or no longer present; a selected
+			// non-visitor also yields null.
+			if (personManager.persons.ContainsKey(personManager.selectedCharacterId))
 				visitorToAssign = personManager.persons [personManager.selectedCharacterId] as PersonVisitor;
 			else
 				visitorToAssign = null;

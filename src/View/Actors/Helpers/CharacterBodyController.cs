@@ -46,7 +46,8 @@ namespace View.Actors.Helpers {
 
 		/// <summary>
 		/// Meshes are chosen only on the first call; later calls only switch the active variation
-		/// and reapply materials, so a changed meshIdx is not picked up.
+		/// and reapply materials, so a changed meshIdx is not picked up. A part whose list the
+		/// first call left null stays without variations.
 		/// </summary>
 		public void Customize(RuntimeCharacterSetupData rcsd, PersonAppearance appearance) {
 
@@ -75,7 +76,7 @@ namespace View.Actors.Helpers {
 			} else { //reuse existing parts
 
 				//visible mood
-				int l = bodyParts [(int)PersonAppearance.BodyPart.PartType.Head].Length;
+				int l = (bodyParts [(int)PersonAppearance.BodyPart.PartType.Head] != null) ? bodyParts [(int)PersonAppearance.BodyPart.PartType.Head].Length : 0;
 				for (int i = 0; i < l; i++) {
 					GameObject v = bodyParts [(int)PersonAppearance.BodyPart.PartType.Head] [i];
 					if (v != null) {
@@ -87,7 +88,7 @@ namespace View.Actors.Helpers {
 				}
 
 				//torso
-				l = bodyParts [(int)PersonAppearance.BodyPart.PartType.Torso].Length;
+				l = (bodyParts [(int)PersonAppearance.BodyPart.PartType.Torso] != null) ? bodyParts [(int)PersonAppearance.BodyPart.PartType.Torso].Length : 0;
 				for (int i = 0; i < l; i++) {
 					GameObject v = bodyParts [(int)PersonAppearance.BodyPart.PartType.Torso] [i];
 					if (v != null) {
@@ -99,7 +100,7 @@ namespace View.Actors.Helpers {
 				}
 
 				//legs
-				l = bodyParts [(int)PersonAppearance.BodyPart.PartType.Legs].Length;
+				l = (bodyParts [(int)PersonAppearance.BodyPart.PartType.Legs] != null) ? bodyParts [(int)PersonAppearance.BodyPart.PartType.Legs].Length : 0;
 				for (int i = 0; i < l; i++) {
 					GameObject v = bodyParts [(int)PersonAppearance.BodyPart.PartType.Legs] [i];
 					if (v != null) {
@@ -128,7 +129,7 @@ namespace View.Actors.Helpers {
 			var bodyType = (bodyPart != PersonAppearance.BodyPart.PartType.Head)? (int)appearance.bodyType : (int)appearance.visibleMood;
 
 			var parts = bodyParts [(int)bodyPart];
-			var part = parts[(int)bodyType];
+			var part = (parts != null) ? parts[(int)bodyType] : null;
 
 			if (part != null) {
 				var rend = part.GetComponent<Renderer> ();
@@ -136,7 +137,7 @@ namespace View.Actors.Helpers {
 					var bounds = rend.bounds;
 					// Only the center is made relative to this object; the size stays as reported
 					// by the renderer.
-					bounds.center = rend.transform.localPosition - base.gameObject.transform.localPosition; //bounds center is specified in world space + not corrected by mesh center offset
+					bounds.center = bounds.center - base.gameObject.transform.position; //bounds center is specified in world space + not corrected by mesh center offset
 					return bounds;
 				}
 			}
