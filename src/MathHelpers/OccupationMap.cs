@@ -160,7 +160,7 @@ namespace MathHelpers
 				{
 					for (int j = startY; j < endY; ++j)
 					{
-						if (map[i, j].CompareTo(maxOccupied) > 0)
+						if (map[i, j] > maxOccupied)
 							maxOccupied = map[i, j];
 					}
 				}

@@ -43,7 +43,7 @@ namespace Presentation.Facades
 	[DisallowMultipleComponent]
 	public class PresentationCharacterManagerGame : PresentationCharacterManagerBase
 	{
-		[HeaderAttribute("Selection cursor settings")]
+		[Header("Selection cursor settings")]
 		[ReorderableList(LabelsEnumType = typeof(CharacterCursorType))]
 		[SerializeField]
 		protected GameObject[] cursorPrefabs = null;
@@ -53,8 +53,8 @@ namespace Presentation.Facades
 		private GameObject[] instancedCursors = null;
 		private GameObject moveDestinationCursorInstance = null;
 
-		[HeaderAttribute("Characters setup settings")]
-		[TooltipAttribute("Time (in seconds) after which to hide 'Angry' Overhead UI icons after refusing exercise.")]
+		[Header("Characters setup settings")]
+		[Tooltip("Time (in seconds) after which to hide 'Angry' Overhead UI icons after refusing exercise.")]
 		[SerializeField]
 		protected float exerciseRefusedAngryIconDisplayTime = 2.0f;
 		[SerializeField]
@@ -62,7 +62,7 @@ namespace Presentation.Facades
 		[SerializeField]
 		protected float readyToSkipSwitchingLagTime = 4.0f;
 
-		[HeaderAttribute("Overhead UI")]
+		[Header("Overhead UI")]
 		[SerializeField]
 		protected JuicerOrderIcon.Holder juicerOrderIcon = new JuicerOrderIcon.Holder();
 
@@ -696,7 +696,7 @@ namespace Presentation.Facades
 			actor.SetOverheadUIIcon(overheadIcon, true);
 
             // The timer icon is announced through the static event after it is attached.
-            StaticEvent<Logic.Persons.Events.CharacterShowReadyToSkipOverhead.Delegate, IPersonInfo>.Send(actor.personInfo);
+            Logic.Persons.Events.CharacterShowReadyToSkipOverhead.Send(actor.personInfo);
 		}
 
 		private void OnWindowOpened(bool isModal, bool hideOverheadUI)

@@ -32,7 +32,7 @@ namespace Presentation.Quests
 
 			// The static event outlives this object, so OnDestroy must remove every handler added
 			// here.
-			StaticEvent<Logic.Persons.Events.SetSelectionEvent.Delegate, Person, bool, bool>.Event	+= OnSetSelectionEvent;
+			Logic.Persons.Events.SetSelectionEvent.Event	+= OnSetSelectionEvent;
 
 			parent.characterInteractionProvider.onCharacterSelected								+= OnCharacterSelected;
 			parent.characterInteractionProvider.onCharacterDeselected                           += OnCharacterDeselected;
@@ -44,7 +44,7 @@ namespace Presentation.Quests
 		public event System.Action<int> SelectVisitorById;
 
 		public void OnDestroy() {
-			StaticEvent<Logic.Persons.Events.SetSelectionEvent.Delegate, Person, bool, bool>.Event	-= OnSetSelectionEvent;
+			Logic.Persons.Events.SetSelectionEvent.Event	-= OnSetSelectionEvent;
 
 			parent.characterInteractionProvider.onCharacterSelected								-= OnCharacterSelected;
 			parent.characterInteractionProvider.onCharacterDeselected                           -= OnCharacterDeselected;

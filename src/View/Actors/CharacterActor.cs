@@ -488,7 +488,7 @@ namespace View.Actors
 			bool extendedIdle = personInfo.useExtendedIdleAnimation;
 			SetAnimation(
 					!extendedIdle ? Helpers.CharacterBodyController.animCategoryIdlePassive : Helpers.CharacterBodyController.animCategoryIdleComplete,
-					!extendedIdle ? -1 : -1, 1.0f);
+					-1, 1.0f);
 		}
 			
 		/// <summary>
@@ -604,7 +604,7 @@ namespace View.Actors
 					equipmentActor = null;
 					// Interpolate from current position to the start of exercise.
 					if (runtimeCharacterSetupData.csd.exerciseApproachTransitionTime > 0.0f) {
-						yield return approachingPoint.InterpolateTo(base.gameObject,
+						yield return approachingPoint.InterpolateTo(gameObject,
 								runtimeCharacterSetupData.csd.exerciseApproachTransitionTime,
 								runtimeCharacterSetupData.csd.exerciseApproachTransitionTime);
 					}
@@ -631,7 +631,7 @@ namespace View.Actors
 					eventRedirectionTarget = equipmentActor.gameObject;
 					// Interpolate from where the character was to where equipment expects it to be
 					equipmentActor = null;
-					yield return useStartPoint.InterpolateTo(base.gameObject, null, null);
+					yield return useStartPoint.InterpolateTo(gameObject, null, null);
 
 					// The obstacle is enabled only once the character sits at the equipment's
 					// start point.
@@ -851,7 +851,7 @@ namespace View.Actors
 					// social animation playing. Zero waits for the first completion event, and n
 					// waits for the event that reports loop n.
 					if (animationCompleteRouter != null && loopCount >= 0) {
-						if (((navigationController == null || !navigationController.enabled) && IsAnimation(Helpers.CharacterBodyController.animCategorySocial))) {
+						if ((navigationController == null || !navigationController.enabled) && IsAnimation(Helpers.CharacterBodyController.animCategorySocial)) {
 							bool finished = false;
 							UnityAction<int> eventListener = delegate (int currentLoop) {
 								// loopCount == 0 is default for the animation, just wait until it finishes.

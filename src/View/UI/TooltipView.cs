@@ -43,7 +43,7 @@ namespace View.UI
         {
             // With an overlay canvas, worldCamera is null, and RectTransformUtility then uses
             // screen coordinates directly.
-            Canvas canvas = (transform as RectTransform).GetComponentInParent<Canvas>();
+            Canvas canvas = GetComponentInParent<Canvas>();
             guiCamera = canvas.worldCamera;
             canvasGroup = GetComponent<CanvasGroup>();
             instance = this;

@@ -92,7 +92,7 @@ namespace View.UI
                 {
                     clientsObj = UIBaseView.InstantiatePrefab(slotPrefab, clientsHolder, aliasName, 1f);
                     clients[i] = clientsObj.GetComponent<TrainerClientInfoView>();
-                    clients[i].name = "TrainerClientSlot_" + i.ToString();
+                    clients[i].name = aliasName;
                     // The alias matches the lookup name so later calls find this slot.
                     clients[i].genericView.alias = clients[i].name;
                 }
@@ -136,7 +136,7 @@ namespace View.UI
     {
         private void Awake()
         {
-            itemsRoot = gameObject.transform;
+            itemsRoot = transform;
             // The "item" object is hidden from the start. Items are placed under this transform.
             genericView.SetActive("item", false);
         }

@@ -93,10 +93,10 @@ namespace Logic.Trainers.Facade
 			// The default name and the name-table key use the current trainer count, while the
 			// analytics index is one-based. With 2 trainers the default is "Trainer 2" and the
 			// index is "idx 3".
-			var trainerName = "Trainer " + trs.Count().ToString();
+			var trainerName = "Trainer " + trs.Length.ToString();
 
 			TrainerName name;
-			if (DataTables.instance.trainerNames.TryGetValue(trs.Count(), out name))
+			if (DataTables.instance.trainerNames.TryGetValue(trs.Length, out name))
 				trainerName = name.name;
 
 			var tutor = new Logic.Quests.Tutorial.TutorSequenceNewTrainer(gameCore, gameCore.quests.tutorial.Presenter, hireCost,

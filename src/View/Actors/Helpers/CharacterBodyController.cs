@@ -137,7 +137,7 @@ namespace View.Actors.Helpers {
 					var bounds = rend.bounds;
 					// Only the center is made relative to this object; the size stays as reported
 					// by the renderer.
-					bounds.center = bounds.center - base.gameObject.transform.position; //bounds center is specified in world space + not corrected by mesh center offset
+					bounds.center = bounds.center - transform.position; //bounds center is specified in world space + not corrected by mesh center offset
 					return bounds;
 				}
 			}
@@ -375,7 +375,7 @@ namespace View.Actors.Helpers {
 							}
 						}
 
-						var variation = SetupCharacterBodyPart (partPrefab, baseMaterial, (commonMaterialPropertyBlock == null)? null : commonMaterialPropertyBlock,
+						var variation = SetupCharacterBodyPart (partPrefab, baseMaterial, commonMaterialPropertyBlock,
 							                partType.ToString() + variationNames [i], i == activeVariationIdx);
 
 						partVariations [i] = variation;
@@ -417,7 +417,7 @@ namespace View.Actors.Helpers {
 
 						// worldPositionStays is false, so the zero local position set above holds
 						// relative to this character.
-						go.transform.SetParent (base.gameObject.transform, false);
+						go.transform.SetParent (transform, false);
 						go.SetActive (active);
 
 						return go;
