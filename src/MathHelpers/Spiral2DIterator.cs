@@ -35,25 +35,24 @@ namespace MathHelpers
 				int dx = 0;
 				int dy = -1;
 				
-				// t is reused below as the swap temporary.
-				int t = Math.Max(X, Y);
-				int maxIterations = t * t;
+				int size = Math.Max(X, Y);
+				int maxIterations = size * size;
 				
 				// bounds to filter out iterations out of inner map
 				// inner map is when X and Y are odd numbers
 				// so inner map is when -X/2 <= x <= X/2 && -Y/2 <= y <= Y/2
 				// but we have to process only X * Y map
-				int left = X / 2;
-				int right = Y / 2;
-				int bottom = -X / 2 + (X + 1) % 2;
-				int top = -Y / 2 + (Y + 1) % 2;
+				int maxX = X / 2;
+				int maxY = Y / 2;
+				int minX = -X / 2 + (X + 1) % 2;
+				int minY = -Y / 2 + (Y + 1) % 2;
 				
 				// iterate in spiral D -> R -> U -> L -> D -> R...
 				// until we get all iterations
 				for (int i = 0; i < maxIterations; ++i)
 				{
 					// filter x / y by bounds
-					if (x >= bottom && x <= left && y >= top && y <= right)
+					if (x >= minX && x <= maxX && y >= minY && y <= maxY)
 					{
 						yield return new Result(x, y);
 					}
@@ -62,7 +61,7 @@ namespace MathHelpers
 					// change dx / dy directions clockwise
 					if (x == y || (x < 0 && x == -y) || (x > 0 && x == 1 - y))
 					{
-						t = dx; dx = -dy; dy = t;
+						int t = dx; dx = -dy; dy = t;
 					}
 					
 					// get to next x / y

@@ -112,7 +112,7 @@ namespace Presentation
 			CharacterBirthEvent.Event -= CharacterBirthEventOnEvent;
 		}
 
-		private void CharacterBirthEventOnEvent(Person person, bool restored, CharacterDestination arg3)
+		private void CharacterBirthEventOnEvent(Person person, bool restored, CharacterDestination destination)
 		{
 			// Restored characters are skipped, so only newly born sportsmen trigger a rebuild.
 			if (person is PersonSportsman && !restored)
@@ -138,11 +138,11 @@ namespace Presentation
 			gui.hud.storageProgress = capacityRatio;
 			gui.hud.storageItemsTxt = GetStorageRatio ();
 
-			// The counter animates only upward and only after a first update. With wasCont 10 and
+			// The counter animates only upward and only after a first update. With wasCount 10 and
 			// countTotal 15, the text runs 10/cap to 15/cap over one second. A drop keeps the text
 			// set just above.
-			if (wasCont != -1 && wasCont != countTotal && wasCont < countTotal) {
-				LeanTween.value (wasCont, countTotal, 1f).setOnUpdate ((float a) => {
+			if (wasCount != -1 && wasCount != countTotal && wasCount < countTotal) {
+				LeanTween.value (wasCount, countTotal, 1f).setOnUpdate ((float a) => {
 					gui.hud.storageItemsTxt = ((int) a).ToString() + "/" + capacity.ToString();
 				});
 			}
@@ -151,7 +151,7 @@ namespace Presentation
 
 			// This must be stored after the comparison above, or the next update would see no
 			// change.
-			wasCont = countTotal;
+			wasCount = countTotal;
 		}
 
 		public void OnStorageUpgraded(int from, int to) {
@@ -165,7 +165,7 @@ namespace Presentation
 		/// <summary>
 		/// A value of -1 means no storage update has been seen yet.
 		/// </summary>
-		int wasCont = -1;
+		int wasCount = -1;
 		private StorageView view;
 		private void OnTabSwitched (int tabindex)
 		{

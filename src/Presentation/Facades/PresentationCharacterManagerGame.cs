@@ -389,23 +389,23 @@ namespace Presentation.Facades
 										data.state = OverheadUIDataCharacter.State.Gold;
 									break;
 								case QuestStage.InProgress:
-									Data.Quests.Visitor.VisitorQuestObjectiveData objDta = logic.GetVisitorQuestCurrentObjectiveData(actor.id);
-									if(objDta == null)
+									Data.Quests.Visitor.VisitorQuestObjectiveData objectiveData = logic.GetVisitorQuestCurrentObjectiveData(actor.id);
+									if(objectiveData == null)
 									{
 										data.state = OverheadUIDataCharacter.State.Gold;
 										data.level = 0;
 									}
 									else
 									{
-										if (objDta.type == Data.Quests.Visitor.VisitorQuestType.Exercise)
+										if (objectiveData.type == Data.Quests.Visitor.VisitorQuestType.Exercise)
 										{
 											data.state = OverheadUIDataCharacter.State.Desire;
-											data.actionIcon = objDta.exercise.icon;
-											data.level = objDta.exercise.tier;
+											data.actionIcon = objectiveData.exercise.icon;
+											data.level = objectiveData.exercise.tier;
 										}
-										else if (objDta.type == Data.Quests.Visitor.VisitorQuestType.Stats)
+										else if (objectiveData.type == Data.Quests.Visitor.VisitorQuestType.Stats)
 										{
-                                            switch(objDta.exerciseType)
+                                            switch(objectiveData.exerciseType)
 											{
                                                 case ExersiseType.Arms:  data.state = OverheadUIDataCharacter.State.Arms;  break;
                                                 case ExersiseType.Cardio:  data.state = OverheadUIDataCharacter.State.Cardio;  break;
@@ -415,7 +415,7 @@ namespace Presentation.Facades
 
 											// For example, a goal of 10 with 4 done shows 6
 											// remaining.
-											data.statRemaining = objDta.iterationsGoal - objDta.iterationsDone;
+											data.statRemaining = objectiveData.iterationsGoal - objectiveData.iterationsDone;
 											data.level = 0;
 										}
 										else

@@ -81,13 +81,13 @@ namespace Presentation.Facades
             gui.windows.OnWindowOpenedEvent += OnWindowsOpening;
             gui.windows.OnWindowCloseEvent += OnWindowClose;
 
-            Logic.Persons.Events.CharacterLevelUpEvent.Event += CharacterLevelUpEvent;
+            Logic.Persons.Events.CharacterLevelUpEvent.Event += OnCharacterLevelUpEvent;
         }
 
         void OnDestroy()
         {
             SetSelectionEvent.Event -= OnSetSelectionEvent;
-            Logic.Persons.Events.CharacterLevelUpEvent.Event -= CharacterLevelUpEvent;
+            Logic.Persons.Events.CharacterLevelUpEvent.Event -= OnCharacterLevelUpEvent;
 
             gui.windows.OnWindowOpenedEvent -= OnWindowsOpening;
             gui.windows.OnWindowCloseEvent -= OnWindowClose;
@@ -174,14 +174,14 @@ namespace Presentation.Facades
                     // counts are left as they were.
                     for (int j = 0; j < trainer.clients.Length; ++j)
                     {
-                        var si = trainerViewItem.clients[j];
-                        var sl = trainer.clients[j];
-                        si.state = sl.state;
-                        si.lvlUnlock = sl.lvlUnlock;
-                        if(sl.state == TrainerClientType.InProgress)
+                        var slotView = trainerViewItem.clients[j];
+                        var slot = trainer.clients[j];
+                        slotView.state = slot.state;
+                        slotView.lvlUnlock = slot.lvlUnlock;
+                        if(slot.state == TrainerClientType.InProgress)
                         {
-                            si.iterationsDone = sl.iterationsDone;
-                            si.iterationsGoal = sl.iterationsGoal;
+                            slotView.iterationsDone = slot.iterationsDone;
+                            slotView.iterationsGoal = slot.iterationsGoal;
                         }
                     }
                 }
@@ -296,14 +296,14 @@ namespace Presentation.Facades
 
             for(int i=0; i < trainer.clients.Length; ++i)
             {
-                var si = panel.clients[i];
-                var sl = trainer.clients[i];
-                si.state = sl.state;
-                si.lvlUnlock = sl.lvlUnlock;
-                if(sl.state == TrainerClientType.InProgress)
+                var slotView = panel.clients[i];
+                var slot = trainer.clients[i];
+                slotView.state = slot.state;
+                slotView.lvlUnlock = slot.lvlUnlock;
+                if(slot.state == TrainerClientType.InProgress)
                 {
-                    si.iterationsDone = sl.iterationsDone;
-                    si.iterationsGoal = sl.iterationsGoal;
+                    slotView.iterationsDone = slot.iterationsDone;
+                    slotView.iterationsGoal = slot.iterationsGoal;
                 }
             }
         }
@@ -319,7 +319,7 @@ namespace Presentation.Facades
         /// Levelling up returns to the default windows, selects the trainer and moves the camera to
         /// it if it has an actor. Then the panel is refreshed.
         /// </summary>
-        private void CharacterLevelUpEvent(Person person, int newLevel)
+        private void OnCharacterLevelUpEvent(Person person, int newLevel)
         {
             var trainer = person as PersonTrainer;
             if (trainer != null)

@@ -33,9 +33,9 @@ namespace Presentation.Facades
 		/// The bridge supplies logic here, and UpdateView uses it whenever the window is shown.
 		/// </summary>
 		[BridgeBinder.BindBridgeSubscribe]
-		private void Subscribe(StyleWindowLogic questsLogic)
+		private void Subscribe(StyleWindowLogic logic)
 		{
-			logic = questsLogic;
+			this.logic = logic;
 		}
 
 		private void Awake()

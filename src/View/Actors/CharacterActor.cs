@@ -1001,9 +1001,9 @@ namespace View.Actors
 			if (assignedCursor != null) {
 				// The cursor is given back to its remembered parent before it is deactivated, so
 				// it can be reused.
-				var ra = assignedCursor.GetComponent<Actions.RememberParent>();
-				if (ra != null)
-					ra.ResetParent();
+				var rememberParent = assignedCursor.GetComponent<Actions.RememberParent>();
+				if (rememberParent != null)
+					rememberParent.ResetParent();
 
 				assignedCursor.SetActive(false);
 				assignedCursor = null;

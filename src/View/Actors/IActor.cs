@@ -53,13 +53,13 @@ namespace View.Actors {
 
 			var transform = go.transform;
 
-			bool moveTranform = (position - transform.position).sqrMagnitude > Mathf.Epsilon;
+			bool moveTransform = (position - transform.position).sqrMagnitude > Mathf.Epsilon;
 			bool rotateTransform = Quaternion.Angle(rotation, transform.rotation) > Mathf.Epsilon;
 
 			int movementTweenId = 0;
 			// Snaps only at exactly 0; a negative time neither tweens nor snaps, and a positive
 			// time with no distance to cover does nothing.
-			if (moveTranform && movementTransitionTime > 0f) {
+			if (moveTransform && movementTransitionTime > 0f) {
 				movementTweenId = LeanTween.move(go, position, movementTransitionTime).id;
 			} else if (movementTransitionTime == 0f) {
 				transform.position = position;

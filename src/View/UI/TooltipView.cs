@@ -12,7 +12,7 @@ namespace View.UI
     {
         public static TooltipView instance;
 
-        RectTransform magentTarget;
+        RectTransform magnetTarget;
         bool needUpdate;
         Camera guiCamera;
         CanvasGroup canvasGroup;
@@ -85,7 +85,7 @@ namespace View.UI
         /// </summary>
         void MagnetTo(RectTransform target)
         {
-            magentTarget = target;
+            magnetTarget = target;
             needUpdate = true;
         }
 
@@ -110,15 +110,14 @@ namespace View.UI
         {
             // rect.min is the lower-left corner, whatever the pivot. The size is twice the distance
             // from that corner to the center.
-            Vector3 v1 = rectTransform.TransformPoint(rectTransform.rect.min);
-            Vector3 v2 = rectTransform.TransformPoint(rectTransform.rect.center);
-            Vector2 v3 = RectTransformUtility.WorldToScreenPoint(guiCamera, v1);
-            Vector2 v4 = RectTransformUtility.WorldToScreenPoint(guiCamera, v2);
-            Rect r = new Rect(
-                v3,
-                (v4 - v3) * 2f
+            Vector3 worldMin = rectTransform.TransformPoint(rectTransform.rect.min);
+            Vector3 worldCenter = rectTransform.TransformPoint(rectTransform.rect.center);
+            Vector2 screenMin = RectTransformUtility.WorldToScreenPoint(guiCamera, worldMin);
+            Vector2 screenCenter = RectTransformUtility.WorldToScreenPoint(guiCamera, worldCenter);
+            return new Rect(
+                screenMin,
+                (screenCenter - screenMin) * 2f
             );
-            return r;
         }
 
         /// <summary>
@@ -126,7 +125,7 @@ namespace View.UI
         /// </summary>
         void UpdateMagnet()
         {
-            Rect targetRect = RectTransformToScreenSpace(magentTarget);
+            Rect targetRect = RectTransformToScreenSpace(magnetTarget);
             Rect tooltipRect = RectTransformToScreenSpace((RectTransform)transform);
             // x widens the target on the left and y on the right, so unequal values shift the
             // centre the tooltip aligns to.
@@ -151,27 +150,23 @@ namespace View.UI
             if (resultY + tooltipRect.height / 2 + screenMargin > Screen.height)
                 resultY = targetRect.yMin - tooltipRect.height / 2;
 
-            Vector2 result = new Vector2();
-            result.x = resultX;
-            result.y = resultY;
-
-            SetPositionInSreenSpace((RectTransform)transform, result);
+            SetPositionInScreenSpace((RectTransform)transform, new Vector2(resultX, resultY));
         }
 
         /// <summary>
         /// Распологает tooltip по координатам, переведя в систему координат родителя
         /// </summary>
-        static void SetPositionInSreenSpace(RectTransform transform, Vector2 position)
+        static void SetPositionInScreenSpace(RectTransform transform, Vector2 position)
         {
-            var canvas = (RectTransform)transform.GetComponentInParent<Canvas>().transform;
-            var rect = canvas.rect.size;
+            var canvasRect = (RectTransform)transform.GetComponentInParent<Canvas>().transform;
+            var canvasSize = canvasRect.rect.size;
             // Screen coordinates are turned into an offset from the centre and scaled to canvas
             // units. Example: screen 1920 and canvas 1080 map x 1920 to 540. This is correct only
             // with anchors at the canvas centre.
             position.x -= Screen.width / 2.0f;
             position.y -= Screen.height / 2.0f;
-            position.x *= rect.x / Screen.width;
-            position.y *= rect.y / Screen.height;
+            position.x *= canvasSize.x / Screen.width;
+            position.y *= canvasSize.y / Screen.height;
             transform.anchoredPosition = position;
         }
     }

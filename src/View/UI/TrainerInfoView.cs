@@ -37,8 +37,8 @@ namespace View.UI
 
         public bool inputOn { set { SetInputMode(value); } }
 
-        Text inputSympol;
-        Outline outlineSympol;
+        Text inputSymbol;
+        Outline outlineSymbol;
         Color nameColor;
         bool inputMode = false;
 
@@ -46,9 +46,9 @@ namespace View.UI
         {
             portraitHolder = genericView.GetTransform("portrait", false);
             BindCloseButton();
-            inputSympol = genericView.GetComponent<Text>("inputSympol");
+            inputSymbol = genericView.GetComponent<Text>("inputSympol");
             genericView.SetActive("inputSympol", false);
-            outlineSympol = genericView.GetComponent<Outline>("inputSympol");
+            outlineSymbol = genericView.GetComponent<Outline>("inputSympol");
             nameColor = trainerName.color;
             // The rename button only enters input mode. Taps while already editing are ignored.
             OnTrainerRenameClick = () =>
@@ -66,10 +66,10 @@ namespace View.UI
                 float val = Math.Abs((float)Math.Sin(Time.realtimeSinceStartup * 5));
                 // The caret uses the name colour captured in Awake with only the alpha changed.
                 Color color = new Color(nameColor.r, nameColor.g, nameColor.b, val);
-                inputSympol.color = color;
-                color = outlineSympol.effectColor;
+                inputSymbol.color = color;
+                color = outlineSymbol.effectColor;
                 color.a = val;
-                outlineSympol.effectColor = color;
+                outlineSymbol.effectColor = color;
             }
         }
 
@@ -105,7 +105,7 @@ namespace View.UI
         public void SetInputMode(bool val)
         {
             inputMode = val;
-            inputSympol.gameObject.SetActive(val);
+            inputSymbol.gameObject.SetActive(val);
             if (inputMode)
             {
                 // The caret is placed before the input opens so it starts at the end of the
@@ -136,8 +136,7 @@ namespace View.UI
             // x is half the preferred name width. This puts the caret at the text's right edge
             // when the name is centered on the caret's origin.
             float width = LayoutUtility.GetPreferredWidth(trainerName.rectTransform);
-            Vector3 pos = new Vector3(width / 2, 0, 0);
-            inputSympol.transform.localPosition = pos;
+            inputSymbol.transform.localPosition = new Vector3(width / 2, 0, 0);
         }
 
         void InputCallback(string data)

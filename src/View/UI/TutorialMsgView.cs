@@ -52,11 +52,11 @@ namespace View.UI
             {
                 rectScreenCenterGetter = () =>
                 {
-                    Vector3 wordTargetPosition = provider.GetWorldPosition();
+                    Vector3 worldTargetPosition = provider.GetWorldPosition();
                     Vector2 rootViewportSize = root.rect.size;
                     // The viewport point (0 to 1) is scaled by the root size. Example: (0.5, 0.25)
                     // on a 1080x1920 root gives (540, 480), then the offset is added.
-                    Vector2 viewportCenterVect = mainCamera.WorldToViewportPoint(wordTargetPosition);
+                    Vector2 viewportCenterVect = mainCamera.WorldToViewportPoint(worldTargetPosition);
                     viewportCenterVect.x *= rootViewportSize.x;
                     viewportCenterVect.y *= rootViewportSize.y;
                     return viewportCenterVect + targetOffset;
@@ -75,9 +75,9 @@ namespace View.UI
                 // shadow covers the whole root.
                 rectScreenCenterGetter = () =>
                 {
-                    Vector3 wordTargetPosition = new Vector3(0.0f, 0.0f, 0.0f);
+                    Vector3 worldTargetPosition = new Vector3(0.0f, 0.0f, 0.0f);
                     Vector2 rootViewportSize = new Vector2(0.0f, 0.0f);
-                    Vector2 viewportCenterVect = mainCamera.WorldToViewportPoint(wordTargetPosition);
+                    Vector2 viewportCenterVect = mainCamera.WorldToViewportPoint(worldTargetPosition);
                     viewportCenterVect.x *= rootViewportSize.x;
                     viewportCenterVect.y *= rootViewportSize.y;
                     return viewportCenterVect;

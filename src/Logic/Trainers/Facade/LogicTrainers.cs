@@ -208,11 +208,11 @@ namespace Logic.Trainers.Facade
 		/// </summary>
 		private Cost HireCost()
 		{			
-			var c = CurrentTraunersUnlock();
+			var unlock = CurrentTrainersUnlock();
 			
-			if (c != null)
+			if (unlock != null)
 			{
-				return new Cost(c.price_type, c.hirePrice, c.level);
+				return new Cost(unlock.price_type, unlock.hirePrice, unlock.level);
 			}
 			else
 			{
@@ -238,7 +238,7 @@ namespace Logic.Trainers.Facade
 		/// The next unlock is indexed by the number of hired trainers: with 1 trainer this is
 		/// unlocks[1]. Null when the count reaches the table length.
 		/// </summary>
-		private Data.Person.TrainerUnlock CurrentTraunersUnlock()
+		private Data.Person.TrainerUnlock CurrentTrainersUnlock()
 		{
 			var curTrainersCount = trainers.Count();
 			var unlocks = Data.DataTables.instance.trainerUnlocks;

@@ -126,10 +126,10 @@ namespace View.Actors.Helpers {
 		/// renderer is missing.
 		/// </summary>
 		public Bounds GetBodyPartBounds(PersonAppearance.BodyPart.PartType bodyPart) {
-			var bodyType = (bodyPart != PersonAppearance.BodyPart.PartType.Head)? (int)appearance.bodyType : (int)appearance.visibleMood;
+			var variationIdx = (bodyPart != PersonAppearance.BodyPart.PartType.Head)? (int)appearance.bodyType : (int)appearance.visibleMood;
 
 			var parts = bodyParts [(int)bodyPart];
-			var part = (parts != null) ? parts[(int)bodyType] : null;
+			var part = (parts != null) ? parts[variationIdx] : null;
 
 			if (part != null) {
 				var rend = part.GetComponent<Renderer> ();

@@ -25,19 +25,19 @@ namespace View.Actors.Helpers {
 			// A near-zero size updates only the rotation and leaves markers where they were.
 			if (size.sqrMagnitude > Mathf.Epsilon) {
 				// Size (2,4) puts the X markers at ±1 and the Y markers at ±2 along Z.
-				Vector2 cSize = size * 0.5f;
+				Vector2 halfSize = size * 0.5f;
 
 				if (minXMarker != null) {
-					minXMarker.transform.localPosition = new Vector3(-cSize.x, 0.0f, 0.0f);
+					minXMarker.transform.localPosition = new Vector3(-halfSize.x, 0.0f, 0.0f);
 				}
 				if (minYMarker != null) {
-					minYMarker.transform.localPosition = new Vector3(0f, 0f, -cSize.y);
+					minYMarker.transform.localPosition = new Vector3(0f, 0f, -halfSize.y);
 				}
 				if (maxXMarker != null) {
-					maxXMarker.transform.localPosition = new Vector3(cSize.x, 0.0f, 0.0f);
+					maxXMarker.transform.localPosition = new Vector3(halfSize.x, 0.0f, 0.0f);
 				}
 				if (maxYMarker != null) {
-					maxYMarker.transform.localPosition = new Vector3(0f, 0f, cSize.y);
+					maxYMarker.transform.localPosition = new Vector3(0f, 0f, halfSize.y);
 				}
 			}
 		}
