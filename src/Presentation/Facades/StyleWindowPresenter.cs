@@ -87,8 +87,8 @@ namespace Presentation.Facades
 
 			gui.shopUltimate.Show();
 			// PresentationUltimateShop must be on the same GameObject.
-			PresentationUltimateShop psp = GetComponent<PresentationUltimateShop>();
-			psp.ShowDecor();
+			PresentationUltimateShop ultimateShop = GetComponent<PresentationUltimateShop>();
+			ultimateShop.ShowDecor();
 		}
 		
 		private void ShowExpand()

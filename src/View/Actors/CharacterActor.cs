@@ -551,7 +551,7 @@ namespace View.Actors
 								Helpers.CharacterBodyController.animCategoryIdlePassive,
 								Helpers.CharacterBodyController.animCategoryIdleComplete,
 								Helpers.CharacterBodyController.animCategorySocial)) {
-					int id = LeanTween.rotate(this.gameObject, eulerAngles, time).id;
+					int tweenId = LeanTween.rotate(this.gameObject, eulerAngles, time).id;
 
 					yield return new WaitUntil(
 							delegate
@@ -560,7 +560,7 @@ namespace View.Actors
 								// Any error from isTweening is treated as the tween being done, so
 								// the job queue cannot stall here.
 								try {
-									result = !LeanTween.isTweening(id);
+									result = !LeanTween.isTweening(tweenId);
 								}
 								catch (Exception) {
 									result = true;
