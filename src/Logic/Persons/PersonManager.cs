@@ -95,6 +95,12 @@ namespace Logic.Persons
 		internal void Updated(Person person)
 		{
 			facade?.Updated(person.id);
+			// The HUD follows the selected person: its selection is announced again, without focus.
+			if (person.id == selectedCharacterId)
+			{
+				facade?.Selection(person.id, true);
+				SetSelectionEvent.Send(person, true, false);
+			}
 		}
 
 		internal void SetState(Person person, PersonState state, float seconds = 0f, bool update = true)

@@ -63,6 +63,7 @@ namespace Logic.Persons
 		{
 			experience += xp;
 			Logic.Persons.Events.CharacterExperienceUpdatedEvent.Send(this, xp);
+			manager?.Updated(this);
 		}
 
 		public void LevelUp()

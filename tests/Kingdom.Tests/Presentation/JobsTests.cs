@@ -130,6 +130,9 @@ namespace Kingdom.Tests.Presentation
 			Run("click " + Trainer + "btnInfo", "click _GUIRoot/windows/trainerInfo/btnClose");
 			Assert.Equal("Mike", Text(Trainer + "name"));
 			Assert.True(Shown(Trainer + "portrait/Portrait"));
+			Assign("Visitor 3");
+			Run("click Club/Mike", "wait 55");
+			Assert.Equal("6/6", Text(Trainer + "expTxt"));
 		}
 
 		[Fact]
@@ -243,6 +246,9 @@ namespace Kingdom.Tests.Presentation
 			Assert.False(Shown(Visitor + "btnClaim"));
 			Run("click Club/Equipment(Clone)", "click Club/Visitor 1", "click Club/Visitor 3");
 			Assert.Equal("35 coins, 4 xp", Text(Visitor + "rewards"));
+			Run("click _GUIRoot/hud/exerciseSelector/exercises/exercise0", "wait 14");
+			Assert.Equal("2/2", Text(Visitor + "tasks/task0/content/count"));
+			Assert.True(Shown("_GUIRoot/hud/exerciseSelector/exercises/exercise0"));
 		}
 
 		[Fact]
